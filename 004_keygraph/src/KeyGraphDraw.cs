@@ -1,0 +1,169 @@
+namespace keygraph
+{
+    using keygraph.TFIDF;
+    using System.Drawing;
+
+    /// <summary>
+    /// KeyGraph?\?p?lass
+    /// </summary>
+    public class KeyGraphDraw
+    {
+        private KeyGraphAnalyze kga;   // ?@keygraph
+        private GraphStyle graphStyle; // ?O???t??r?O??Font?A?F???K???
+
+        /// <summary>
+        /// ?R???X?g???N?^
+        /// </summary>
+        public KeyGraphDraw()
+        {
+        }
+        /// <summary>
+        /// ?R???X?g???N?^
+        /// </summary>
+        /// <param name="kga">KeyGraphAnalyze?^?I?u?W?F?N?g</param>
+        public KeyGraphDraw(KeyGraphAnalyze kga)
+        {
+            this.kga = kga;
+        }
+        /// <summary>
+        /// Graph?Style????????
+        /// </summary>
+        /// <param name="gs">GraphStyle?^?I?u?W?F?N?g</param>
+        public void SetGraphStyle(GraphStyle gs)
+        {
+            this.graphStyle = gs;
+        }
+        /// <summary>
+        /// KeyGraphAnalyze?I?u?W?F?N?g????????
+        /// </summary>
+        /// <param name="kga">KeyGraphAnalyze?^?I?u?W?F?N?g</param>
+        public void SetKeyGraph(KeyGraphAnalyze kga)
+        {
+            this.kga = kga;
+        }
+        /// <summary>
+        /// bitmapGraphics??KeyGraph?W?X?S
+        /// </summary>
+        /// <param name="bitmapGraphics">Graph?`???I?u?W?F?N?g???n??</param>
+        public void Draw(Graphics bitmapGraphics)
+        {
+            // With no analysis set nothing is drawn, and the bitmap is not even cleared. A
+            // non-null kga also requires SetGraphStyle to have been called, or the paint methods
+            // throw NullReferenceException.
+            if (kga != null)
+            {
+                bitmapGraphics.Clear(Color.White);
+
+                // Link
+                linkdraw_paint(bitmapGraphics, true);
+                // Order matters: lines first, then labels with white backgrounds over them, then
+                // dots on top, so the label boxes hide the lines under the text.
+                itemname_paint(bitmapGraphics);
+                itemnode_paint(bitmapGraphics);
+            }
+        }
+        /// <summary>
+        /// KeyGraph???ÚSÍ?è
+        /// </summary>
+        /// <param name="g">Graph?`???I?u?W?F?N?g</param>
+        private void itemname_paint(Graphics g)
+        {
+            Brush blackBrush = new SolidBrush(graphStyle.BackBlackNodeLinkColor);
+            Brush redBrush = new SolidBrush(graphStyle.BackRedNodeLinkColor);
+            foreach (ItemNode node in this.kga.Nodes.BlackNodeList)
+            {
+                SizeF size = g.MeasureString(node.Name, graphStyle.LabelFont);
+                float baseX = node.X - size.Width / 2;
+                // The label starts 9 pixels below the node centre, which is just past the 4-pixel
+                // dot radius drawn in itemnode_paint.
+                float baseY = node.Y + 8f + 1f;
+                g.FillRectangle(Brushes.White, baseX, baseY, size.Width, size.Height);
+                g.DrawString(node.Name, graphStyle.LabelFont, blackBrush, baseX, baseY);
+            }
+            foreach (ItemNode node in this.kga.Nodes.RedNodeList)
+            {
+                // Hidden red nodes get no label, but itemnode_paint still draws their dot unless
+                // they are also black.
+                if (node.IsHiddenRedNode) continue;
+                SizeF size = g.MeasureString(node.Name, graphStyle.LabelFont);
+                float baseX = node.X - size.Width / 2;
+                float baseY = node.Y + 8f + 1f;
+                g.FillRectangle(Brushes.White, baseX, baseY, size.Width, size.Height);
+                g.DrawString(node.Name, graphStyle.LabelFont, redBrush, baseX, baseY);
+            }
+            // The brushes are created on each call and released here. An exception in the loops
+            // would skip this release.
+            blackBrush.Dispose();
+            redBrush.Dispose();
+        }
+        /// <summary>
+        /// KeyGraph???m?[h?\?E?Z?àbN?\
+        /// </summary>
+        /// <param name="g">Graph?`???I?u?W?F?N?g</param>
+        private void itemnode_paint(Graphics g)
+        {
+            Brush blackBrush = new SolidBrush(graphStyle.BackBlackNodeLinkColor);
+            Brush redBrush = new SolidBrush(graphStyle.BackRedNodeLinkColor);
+            int node_paint;
+            foreach (ItemNode node in kga.Nodes.BlackNodeList)
+            {
+                // Radius 4 gives an 8x8 ellipse centred on the node.
+                node_paint = 4;
+                g.FillEllipse(blackBrush, node.X - node_paint, node.Y - node_paint,
+                    node_paint * 2, node_paint * 2);
+            }
+            foreach (ItemNode node in kga.Nodes.RedNodeList)
+            {
+                // A node in both lists is drawn once, in the black colour.
+                if (!node.IsBlackNode)
+                {
+                    node_paint = 4;
+                    g.FillEllipse(redBrush, node.X - node_paint, node.Y - node_paint, node_paint * 2, node_paint * 2);
+                }
+            }
+            blackBrush.Dispose();
+            redBrush.Dispose();
+        }
+        /// <summary>
+        /// Graph???G?b?W?\
+        /// </summary>
+        /// <param name="g">Graphics?I?u?W?F?N?g</param>
+        /// <param name="bgflag">bitmap??`??flag(true=?ÆåWÆ? false=???Ì?W?X?S???e?`)</param>
+        private void linkdraw_paint(Graphics g, bool bgflag)
+        {
+            Pen blackLinkPen = new Pen(graphStyle.BackBlackNodeLinkColor, 1.5f);
+            Pen singleLinkPen = new Pen(graphStyle.BackBlackNodeLinkColor, 1.5f);
+            Pen redLinkPen = new Pen(graphStyle.BackRedNodeLinkColor, 1.5f);
+            singleLinkPen.DashStyle = System.Drawing.Drawing2D.DashStyle.Dot;
+            // Single black links and all red links share the dotted style. Only colour tells them
+            // apart, and the solid pen marks black links with more than one connection.
+            singleLinkPen.DashOffset = 10;
+            redLinkPen.DashStyle = System.Drawing.Drawing2D.DashStyle.Dot;
+            redLinkPen.DashOffset = 10;
+            ItemLink link;
+            foreach (ItemLink tmp in this.kga.Links.BlackLinkList)
+            {
+                link = tmp;
+                // Links from kga are drawn at kga's node positions, so edits made through
+                // KeyGraphDrawData appear here only after UpDate.
+                if (link.IsSingleLink)
+                {
+                    g.DrawLine(singleLinkPen, link.Item1.X, link.Item1.Y, link.Item2.X, link.Item2.Y);
+                }
+                else
+                {
+                    g.DrawLine(blackLinkPen, link.Item1.X, link.Item1.Y, link.Item2.X, link.Item2.Y);
+                }
+            }
+            foreach (ItemLink tmp in this.kga.Links.RedLinkList)
+            {
+                link = tmp;
+                g.DrawLine(redLinkPen, link.Item1.X, link.Item1.Y, link.Item2.X, link.Item2.Y);
+            }
+            blackLinkPen.Dispose();
+            singleLinkPen.Dispose();
+            redLinkPen.Dispose();
+        }
+
+    }
+}
