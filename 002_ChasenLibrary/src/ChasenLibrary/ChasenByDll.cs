@@ -38,7 +38,7 @@ namespace ChasenLibrary {
         private string constructString(IntPtr ptr) {
 
             int i = 0;
-            int p = ptr.ToInt32();
+            long p = ptr.ToInt64();
             byte b = 0;
             ArrayList list = new ArrayList();
             // Reads bytes until the first zero. That zero is also kept in the array, so the
