@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
+using keygraph.Draw;
 
 namespace keygraph
 {
@@ -252,9 +253,9 @@ namespace keygraph
                 int doukiX;
                 int dx = this.Top + (e.Y - oldY);
                 doukiX = this.Left + (e.X - oldX);
-                // Border on the parent bounds the new top-left, so the parent must be a
-                // MixKeyGraphControl.
-                Point p=((MixKeyGraphControl)this.Parent).Border(doukiX, dx);
+                // Border on the parent bounds the new top-left, so the graph control (the parent of
+                // the panel the node sits on) must be a MixKeyGraphControl2.
+                Point p=((MixKeyGraphControl2)this.Parent.Parent).Border(doukiX, dx);
                 this.Top = p.Y;
                 this.Left =p.X;
                 // The node's stored position must follow the control before the linked nodes are
@@ -603,11 +604,11 @@ namespace keygraph
 		/// </summary>
 		private void ItemNodeControl_Click(object sender, System.EventArgs e)
 		{
-			if (this.Parent is MixKeyGraphControl){
-				if(((MixKeyGraphControl)this.Parent).DelWordMode){
+			if (this.Parent.Parent is MixKeyGraphControl2){
+				if(((MixKeyGraphControl2)this.Parent.Parent).DelWordMode){
 					AddDelWord();
 				}
-				if (((MixKeyGraphControl)this.Parent).DataViewMode){
+				if (((MixKeyGraphControl2)this.Parent.Parent).DataViewMode){
 					if (this.ParentForm is DataForm){
 						if(this.IsControlKey){
 							((DataForm)this.ParentForm).searchLineAddWord(Node.Name);

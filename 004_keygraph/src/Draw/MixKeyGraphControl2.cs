@@ -37,6 +37,7 @@ namespace keygraph.Draw
         private ToolStripMenuItem toolStripMenuItem5;
         private ToolStripMenuItem toolStripMenuItem6;
         private ToolStripMenuItem toolStripMenuItem7;
+        private ToolStripMenuItem toolStripMenuItem8;
         List<ItemLink> proposeRedLinkList = new List<ItemLink>();
 		List<ItemNode> proposeRedNodeList = new List<ItemNode>();
 		bool sortRedNode=false;
@@ -116,6 +117,7 @@ namespace keygraph.Draw
 			this.toolStripMenuItem5 = new System.Windows.Forms.ToolStripMenuItem();
 			this.toolStripMenuItem6 = new System.Windows.Forms.ToolStripMenuItem();
 			this.toolStripMenuItem7 = new System.Windows.Forms.ToolStripMenuItem();
+			this.toolStripMenuItem8 = new System.Windows.Forms.ToolStripMenuItem();
 			this.contextMenuStrip1.SuspendLayout();
 			this.SuspendLayout();
 			// 
@@ -128,6 +130,19 @@ namespace keygraph.Draw
 			this.panel1.Size = new System.Drawing.Size(710, 527);
 			this.panel1.TabIndex = 0;
 			this.panel1.Resize += new System.EventHandler(this.MixKeyGraphControl_Resize);
+			this.panel1.ContextMenuStrip = this.contextMenuStrip1;
+			this.panel1.DoubleClick += new System.EventHandler(this.MixKeyGraphControl_DoubleClick);
+			this.panel1.MouseDown += new System.Windows.Forms.MouseEventHandler(this.MixKeyGraphControl_MouseDown);
+			this.panel1.MouseMove += new System.Windows.Forms.MouseEventHandler(this.MixKeyGraphControl_MouseMove);
+			this.panel1.MouseUp += new System.Windows.Forms.MouseEventHandler(this.MixKeyGraphControl_MouseUp);
+			// 
+			// backgroundWorker1
+			// 
+			this.backgroundWorker1.WorkerReportsProgress = true;
+			this.backgroundWorker1.WorkerSupportsCancellation = true;
+			this.backgroundWorker1.DoWork += new System.ComponentModel.DoWorkEventHandler(this.backgroundWorker1_DoWork);
+			this.backgroundWorker1.ProgressChanged += new System.ComponentModel.ProgressChangedEventHandler(this.backgroundWorker1_ProgressChanged);
+			this.backgroundWorker1.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.backgroundWorker1_RunWorkerCompleted);
 			// 
 			// contextMenuStrip1
 			// 
@@ -138,7 +153,8 @@ namespace keygraph.Draw
 				this.toolStripMenuItem4,
 				this.toolStripMenuItem5,
 				this.toolStripMenuItem6,
-				this.toolStripMenuItem7});
+				this.toolStripMenuItem7,
+				this.toolStripMenuItem8});
 			this.contextMenuStrip1.Name = "contextMenuStrip1";
 			this.contextMenuStrip1.RenderMode = System.Windows.Forms.ToolStripRenderMode.Professional;
 			this.contextMenuStrip1.ShowImageMargin = false;
@@ -155,37 +171,50 @@ namespace keygraph.Draw
 			// 
 			this.toolStripMenuItem2.Name = "toolStripMenuItem2";
 			this.toolStripMenuItem2.Size = new System.Drawing.Size(165, 22);
-			this.toolStripMenuItem2.Text = "toolStripMenuItem2";
+			this.toolStripMenuItem2.Text = "PNGで保存";
+			this.toolStripMenuItem2.Click += new System.EventHandler(this.menuItem4_Click);
 			// 
 			// toolStripMenuItem3
 			// 
 			this.toolStripMenuItem3.Name = "toolStripMenuItem3";
 			this.toolStripMenuItem3.Size = new System.Drawing.Size(165, 22);
-			this.toolStripMenuItem3.Text = "toolStripMenuItem3";
+			this.toolStripMenuItem3.Text = "SVGで保存";
+			this.toolStripMenuItem3.Click += new System.EventHandler(this.menuItem8_Click);
 			// 
 			// toolStripMenuItem4
 			// 
 			this.toolStripMenuItem4.Name = "toolStripMenuItem4";
 			this.toolStripMenuItem4.Size = new System.Drawing.Size(165, 22);
-			this.toolStripMenuItem4.Text = "toolStripMenuItem4";
+			this.toolStripMenuItem4.Text = "グラフのスタイル";
+			this.toolStripMenuItem4.Click += new System.EventHandler(this.menuItem2_Click_1);
 			// 
 			// toolStripMenuItem5
 			// 
 			this.toolStripMenuItem5.Name = "toolStripMenuItem5";
 			this.toolStripMenuItem5.Size = new System.Drawing.Size(165, 22);
-			this.toolStripMenuItem5.Text = "toolStripMenuItem5";
+			this.toolStripMenuItem5.Text = "ノードの画像";
+			this.toolStripMenuItem5.Click += new System.EventHandler(this.menuItem3_Click_1);
 			// 
 			// toolStripMenuItem6
 			// 
 			this.toolStripMenuItem6.Name = "toolStripMenuItem6";
 			this.toolStripMenuItem6.Size = new System.Drawing.Size(165, 22);
-			this.toolStripMenuItem6.Text = "toolStripMenuItem6";
+			this.toolStripMenuItem6.Text = "頻度の表示ON/OFF";
+			this.toolStripMenuItem6.Click += new System.EventHandler(this.menuItem10_Click);
 			// 
 			// toolStripMenuItem7
 			// 
 			this.toolStripMenuItem7.Name = "toolStripMenuItem7";
 			this.toolStripMenuItem7.Size = new System.Drawing.Size(165, 22);
-			this.toolStripMenuItem7.Text = "toolStripMenuItem7";
+			this.toolStripMenuItem7.Text = "ポテンシャル表示ON/OFF";
+			this.toolStripMenuItem7.Click += new System.EventHandler(this.menuItem11_Click);
+			// 
+			// toolStripMenuItem8
+			// 
+			this.toolStripMenuItem8.Name = "toolStripMenuItem8";
+			this.toolStripMenuItem8.Size = new System.Drawing.Size(165, 22);
+			this.toolStripMenuItem8.Text = "再レイアウト";
+			this.toolStripMenuItem8.Click += new System.EventHandler(this.menuItem5_Click);
 			// 
 			// MixKeyGraphControl2
 			// 
@@ -710,14 +739,14 @@ namespace keygraph.Draw
 		}
 		private void NodeControlVisibleONOFF()
 		{
-			foreach(Control c in nodelist)
+			foreach(System.Windows.Forms.Control c in nodelist)
 			{
 				c.Visible=!c.Visible;
 			}
 		}
 		private void ALLNodeControlVisible(bool val)
 		{
-			foreach(Control ctrl in nodelist)
+			foreach(System.Windows.Forms.Control ctrl in nodelist)
 			{
 				ctrl.Visible=val;
 			}
@@ -903,7 +932,7 @@ namespace keygraph.Draw
 				}
 				cArray.Sort();
 				List<MatchNodes> resultArray = new List<MatchNodes>();
-				String str = cArray[0].ToString();
+				string str = cArray[0].ToString();
 				// The sorted list holds the current and earlier black node names together, so a
 				// name present in both graphs appears as two adjacent entries; each equal
 				// neighbour pair yields one match. An empty list here makes cArray[0] throw, so

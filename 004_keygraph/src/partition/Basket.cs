@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Windows.Forms;
-using keygraph.data;
 
 namespace keygraph.partition {
     /// <summary>
