@@ -25,6 +25,7 @@ namespace keygraph
 
 		private WordManage()
 		{
+			CreateReplaceWordTable();
 		}
 
 		/// <summary>
@@ -226,6 +227,8 @@ namespace keygraph
 		{
 			ds.Tables["DeleteWord"].Clear();
 			ds.Tables["ReplaceWord"].Clear();
+			// Clear does not mark rows as changed, so the cached list is dropped here.
+			delwordlist = null;
 		}
 
 		/// <summary>

@@ -1,0 +1,20 @@
+#!/bin/sh
+# Builds the solution and runs every test with xunit's console runner under Mono
+# (under Xvfb when there is no display). Prints "N passed, N failed" last.
+set -e
+cd "$(dirname "$0")"
+dotnet build KeyGraph.sln -nologo -v q
+runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
+export MONO_IOMAP=all
+set +e
+if [ -z "$DISPLAY" ]; then
+	xvfb-run -a mono "$runner" tests/bin/Debug/net48/Tests.dll -xml tests/bin/results.xml
+else
+	mono "$runner" tests/bin/Debug/net48/Tests.dll -xml tests/bin/results.xml
+fi
+status=$?
+set -e
+passed=$(grep -o '<assembly [^>]*' tests/bin/results.xml | sed -n 's/.* passed="\([0-9]*\)".*/\1/p')
+failed=$(grep -o '<assembly [^>]*' tests/bin/results.xml | sed -n 's/.* failed="\([0-9]*\)".*/\1/p')
+echo "${passed:-0} passed, ${failed:-0} failed"
+exit $status
