@@ -237,6 +237,9 @@ namespace keygraph
 
         private void ItemNodeControl_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
         {
+            // Ctrl or Shift pressed before this node took the focus sent its KeyDown elsewhere.
+            IsControlKey = (ModifierKeys & Keys.Control) != 0;
+            IsShiftKey = (ModifierKeys & Keys.Shift) != 0;
             isDragging = true;
             oldX = e.X;
             oldY = e.Y;

@@ -51,6 +51,8 @@ namespace keygraph.Draw
 			graphStyle = new GraphStyle();
 			this.SetStyle(ControlStyles.Opaque | ControlStyles.ResizeRedraw,true);
 			this.Paint += new System.Windows.Forms.PaintEventHandler(DblBuff_Paint);
+			// The nodes' panel covers the control and repaints itself, so the graph is drawn on its paint too.
+			this.panel1.Paint += new System.Windows.Forms.PaintEventHandler(DblBuff_Paint);
 		}
 
         #region メンバ
