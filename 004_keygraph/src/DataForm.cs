@@ -171,10 +171,13 @@ namespace keygraph
 			// 
 			this.gridBlackNode.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.gridBlackNode.ReadOnly = true;
+			this.gridBlackNode.AllowUserToAddRows = false;
 			this.gridBlackLink.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.gridBlackLink.ReadOnly = true;
+			this.gridBlackLink.AllowUserToAddRows = false;
 			this.gridRedLink.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.gridRedLink.ReadOnly = true;
+			this.gridRedLink.AllowUserToAddRows = false;
 			this.textBoxAnalyze.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.textBoxAnalyze.Multiline = true;
 			this.textBoxAnalyze.ReadOnly = true;

@@ -47,6 +47,7 @@ namespace keygraph
 			this.dataGridView1.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.dataGridView1.Name = "dataGridView1";
 			this.dataGridView1.ReadOnly = true;
+			this.dataGridView1.AllowUserToAddRows = false;
 			// 
 			// ItemNodeView
 			// 

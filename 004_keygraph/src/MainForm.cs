@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using keygraph.kamisibai;
@@ -27,6 +28,8 @@ namespace keygraph
 			toolForm.MdiParent = this;
 			toolForm.mainform = this;
 			toolForm.Show();
+			// Mono leaves the tool window's caption out of its height, which hides half of the buttons.
+			toolForm.Height += SystemInformation.ToolWindowCaptionHeight;
 		}
 
 		#region Windows フォーム デザイナで生成されたコード
@@ -188,15 +191,25 @@ namespace keygraph
 				MessageBox.Show("データが開かれていません");
 				return;
 			}
+			// The layout fits the smallest graph. Start sizes the windows for a graph that fills them,
+			// so each window gets its own size back afterwards.
+			Size size = dataFormManage.List[0].mixKeyGraphControl1.ClientSize;
+			List<Size> formSizes = new List<Size>();
+			foreach (DataForm dataForm in dataFormManage.List)
+			{
+				formSizes.Add(dataForm.Size);
+				size.Width = Math.Min(size.Width, dataForm.mixKeyGraphControl1.ClientSize.Width);
+				size.Height = Math.Min(size.Height, dataForm.mixKeyGraphControl1.ClientSize.Height);
+			}
 			KamisaibaSpringForm form = new KamisaibaSpringForm();
 			form.Show(this);
 			form.Refresh();
-			Size size = dataFormManage.List[0].mixKeyGraphControl1.ClientSize;
 			form.Start(dataFormManage, size.Width, size.Height);
 			form.Close();
-			foreach (DataForm dataForm in dataFormManage.List)
+			for (int i = 0; i < formSizes.Count; i++)
 			{
-				dataForm.mixKeyGraphControl1.Invalidate();
+				dataFormManage.List[i].Size = formSizes[i];
+				dataFormManage.List[i].mixKeyGraphControl1.Invalidate();
 			}
 		}
 
