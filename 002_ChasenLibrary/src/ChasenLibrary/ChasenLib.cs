@@ -141,6 +141,7 @@ namespace ChasenLibrary
 					{
 						outstatement.Append(str);
 						presentString = "";
+						continue;
 					}
 				}
 				else
