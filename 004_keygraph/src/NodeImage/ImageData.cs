@@ -167,13 +167,15 @@ namespace KeyGraph.NodeImage
 		#region IDisposable メンバ
 
 		/// <summary>
-		/// Does not null the field, so Image after Dispose returns a disposed object.
+		/// 画像を捨てる。まだこの画像を描くノードがあれば、Image はファイルから読みなおす
 		/// </summary>
 		public void Dispose()
 		{
 			if (this.imageData != null)
 			{
 				this.imageData.Dispose();
+				this.imageData = null;
+				this.readTry = false;
 			}
 		}
 

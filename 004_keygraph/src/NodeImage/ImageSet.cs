@@ -318,9 +318,9 @@ namespace KeyGraph.NodeImage
                     if (al.Contains(fi.Extension.ToLower()))
                     {
                         // The item name is the path relative to the scanned folder, for example
-                        // "sub\a.png". Two files in different folders therefore do not collide.
+                        // "sub\a.png" ("sub/a.png" on Linux). Two files in different folders therefore do not collide.
                         string fullFilename = fi.FullName.Replace(
-                            basePath + "\\", "");
+                            basePath + Path.DirectorySeparatorChar, "");
                         this.AddImageSet(fullFilename, fi.FullName, fi.DirectoryName);
                     }
                 }
