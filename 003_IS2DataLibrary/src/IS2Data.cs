@@ -153,6 +153,11 @@ namespace IS2DataLibrary
             {
                 obj = (IS2Data)serializer.Deserialize(fs);
             }
+            // Parent is not in the XML, so each line is joined to obj again.
+            foreach (Line line in obj.Lines)
+            {
+                line.Parent = obj;
+            }
             return obj;
         }
 
@@ -170,7 +175,7 @@ namespace IS2DataLibrary
                 // none.
                 is2Line.WordList = new List<string>(line.Split(",".ToCharArray(), StringSplitOptions.RemoveEmptyEntries));
                 is2Line.OriginalText = line;
-                // Parent is set here because it is never restored from XML.
+                // Parent is set here because the XML does not hold it.
                 is2Line.Parent = obj;
 
                 obj.Lines.Add(is2Line);

@@ -11,12 +11,11 @@ namespace IS2DataLibrary
         public List<string> WordList;
         public int ClusterId = 0;
         public string OriginalText;
-        public List<KeyValuePair<string, string>> ChasenResultList = new List<KeyValuePair<string, string>>();
-        public List<KeyValuePair<string, string>> ExtendWordPairList = new List<KeyValuePair<string, string>>();
+        public List<WordPair> ChasenResultList = new List<WordPair>();
+        public List<WordPair> ExtendWordPairList = new List<WordPair>();
 
         /// <summary>
-        /// Parent is not saved, so after LoadFromIS2 it is null and GetWordWithExtend applies no
-        /// delete words.
+        /// Parent is not saved; LoadFromIS2 sets it again after reading.
         /// </summary>
         [NonSerialized()] [XmlIgnore()] public IS2Data Parent;
 
@@ -25,13 +24,13 @@ namespace IS2DataLibrary
 
         public void AddChasenResult(string word, string hinsi)
         {
-            KeyValuePair<string, string> pair = new KeyValuePair<string, string>(word, hinsi);
+            WordPair pair = new WordPair(word, hinsi);
             ChasenResultList.Add(pair);
         }
 
         public void AddExtednWord(string extendWord, string word)
         {
-            KeyValuePair<string, string> pair = new KeyValuePair<string, string>(extendWord, word);
+            WordPair pair = new WordPair(extendWord, word);
             ExtendWordPairList.Add(pair);
         }
 
@@ -44,7 +43,7 @@ namespace IS2DataLibrary
         {
             List<string> wordList = new List<string>();
 
-            foreach (KeyValuePair<string, string> pair in ChasenResultList)
+            foreach (WordPair pair in ChasenResultList)
             {
                 foreach (string hinsi in hinsiList)
                 {
@@ -91,7 +90,7 @@ namespace IS2DataLibrary
         {
             List<string> extList = new List<string>();
 
-            foreach (KeyValuePair<string, string> pair in ExtendWordPairList)
+            foreach (WordPair pair in ExtendWordPairList)
             {
                 extList.Add(pair.Key);
             }
@@ -125,5 +124,21 @@ namespace IS2DataLibrary
 
         #endregion
 
+    }
+
+    /// <summary>
+    /// 語と品詞、拡張語と元の語の組（KeyValuePair は XmlSerializer で中身が保存されないため）
+    /// </summary>
+    [Serializable()]
+    public struct WordPair
+    {
+        public string Key;
+        public string Value;
+
+        public WordPair(string key, string value)
+        {
+            Key = key;
+            Value = value;
+        }
     }
 }

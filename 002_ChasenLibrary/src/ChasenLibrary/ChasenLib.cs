@@ -413,10 +413,9 @@ namespace ChasenLibrary
 
 				if(str.Equals("EOS"))
 				{	//文章の終わりだったら改行を出力に追加
-					// The word list comes from splitting on commas. Because the buffer starts with
-					// a comma, the first element is always "", and a sentence with no kept words
-					// yields [""].
-					string[] deviedstr = Dividestringbuilder.ToString().Split(',');
+					// The word list comes from splitting on commas. Empty pieces are dropped, as
+					// the buffer starts with a comma; a sentence with no kept words yields [].
+					string[] deviedstr = Dividestringbuilder.ToString().Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                     List<string> deviedList = new List<string>(deviedstr);
 					Dividestringbuilder.Length=0;
 					line.WordList = deviedList;
@@ -434,7 +433,7 @@ namespace ChasenLibrary
 						sourcestringbuilder.Append(columns[0] );
 						// Every analyzed row is recorded with its part-of-speech tag, including
 						// rows filtered out of the word list.
-						line.ChasenResultList.Add(new KeyValuePair<string,string>(columns[0],columns[3]));
+						line.ChasenResultList.Add(new WordPair(columns[0],columns[3]));
 						if(setting.IsChoice(columns[3]))
 						{	//設定で選択しているものの場合
 							if(!setting.IsConectPostfix(columns[3]) && !setting.IsConectNumeral(columns[3],str_pre))
