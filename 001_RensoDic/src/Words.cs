@@ -67,7 +67,8 @@ namespace RensoDic
             if (rensouWord.TypeId == 2)
             {
                 rensouWord.AddHypernymWord(sigekiWord);
-                rensouWord.AddHypernymRenso(rs);
+                //上位語は刺激語なので、連想語から刺激語への関連性にする
+                rensouWord.AddHypernymRenso(new Renso(rensouWord, sigekiWord, Dis));
             }
         }
 
