@@ -4,13 +4,14 @@
 set -e
 cd "$(dirname "$0")"
 dotnet build KeyGraph.sln -nologo -v q
-runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
+packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
+runner="$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
 export MONO_IOMAP=all
 set +e
 if [ -z "$DISPLAY" ]; then
-	xvfb-run -a mono "$runner" tests/bin/Debug/net48/Tests.dll -xml tests/bin/results.xml
+	xvfb-run -a mono "$runner" tests/bin/Debug/net48/Tests.dll -noshadow -xml tests/bin/results.xml
 else
-	mono "$runner" tests/bin/Debug/net48/Tests.dll -xml tests/bin/results.xml
+	mono "$runner" tests/bin/Debug/net48/Tests.dll -noshadow -xml tests/bin/results.xml
 fi
 status=$?
 set -e

@@ -138,12 +138,6 @@ public class LibraryTests
 	[Fact]
 	public void ChasenByDllAnalyzesASentenceAndHinsiListHoldsTheTags()
 	{
-		// xunit が影コピーした ChasenLibrary.dll の隣には chasen.dll がないので置く
-		string shim = Path.Combine(Path.GetDirectoryName(typeof(ChasenByDll).Assembly.Location), "chasen.dll");
-		if (!File.Exists(shim))
-		{
-			File.Copy(Stub("chasen.dll"), shim);
-		}
 		ChasenByDll dll = new ChasenByDll("/etc/chasenrc");
 		Assert.Equal("太郎,東京,本,読む,\r\n", dll.Analyze("太郎は東京で本を読んだ。", new ChasenAnalyizeSetting(0, true, true, true, false)));
 		Assert.Contains("名詞-固有名詞-人名-姓", Chasen.HinsiList);
