@@ -251,9 +251,11 @@ namespace keygraph
 		public void Analyze(KeyGraphAnalyze kga)
 		{
 			kga.AnalyzeSetUp(blackNodeNum, blackLinkNum, redNodeNum, 0, blackLinkSortType, redLinkSortType);
+			// The lines are read once: the analysis takes them through SetDataLines, the data view keeps them.
+			dataLines = System.IO.File.ReadAllLines(kga.FileName, MyLib.IO.ShiftJIS);
+			kga.SetDataLines(dataLines);
 			kga.FileLoad();
 			kga.AnalyzeRun();
-			dataLines = System.IO.File.ReadAllLines(kga.FileName, MyLib.IO.ShiftJIS);
 
 			KeyGraphAnalyze pre = keyGraph;
 			keyGraph = kga;
