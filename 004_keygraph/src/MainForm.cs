@@ -130,10 +130,9 @@ namespace keygraph
 				MessageBox.Show("「" + filename + "」を開けませんでした\r\n" + e.Message);
 				return;
 			}
-			form.MdiParent = this;
 			form.FormClosed += new FormClosedEventHandler(DataForm_FormClosed);
 			dataFormManage.List.Add(form);
-			form.Show();
+			ShowChild(form);
 		}
 
 		private void DataForm_FormClosed(object sender, FormClosedEventArgs e)
@@ -167,18 +166,23 @@ namespace keygraph
 			}
 		}
 
-		public void WordManageOpen()
+		/// <summary>
+		/// フォームをこのウィンドウの子として開く
+		/// </summary>
+		private void ShowChild(Form form)
 		{
-			WordManageForm form = new WordManageForm();
 			form.MdiParent = this;
 			form.Show();
 		}
 
+		public void WordManageOpen()
+		{
+			ShowChild(new WordManageForm());
+		}
+
 		public void PartitionFormOpen()
 		{
-			PartitionForm form = new PartitionForm();
-			form.MdiParent = this;
-			form.Show();
+			ShowChild(new PartitionForm());
 		}
 
 		/// <summary>
@@ -215,23 +219,17 @@ namespace keygraph
 
 		public void DataFormManageFormOpen()
 		{
-			DataFormManageForm form = new DataFormManageForm(dataFormManage);
-			form.MdiParent = this;
-			form.Show();
+			ShowChild(new DataFormManageForm(dataFormManage));
 		}
 
 		public void ChasenFormOpen()
 		{
-			ChasenForm form = new ChasenForm();
-			form.MdiParent = this;
-			form.Show();
+			ShowChild(new ChasenForm());
 		}
 
 		public void PhraseCheckFormOpen()
 		{
-			PhraseCheckForm form = new PhraseCheckForm();
-			form.MdiParent = this;
-			form.Show();
+			ShowChild(new PhraseCheckForm());
 		}
 
 		private void chasenMenu_Click(object sender, EventArgs e)
