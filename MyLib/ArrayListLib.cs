@@ -30,15 +30,7 @@ namespace MyLib
 		/// </summary>
 		public static ArrayList OverlapToSingle(ArrayList list)
 		{
-			ArrayList result = new ArrayList();
-			foreach (object item in list)
-			{
-				if (!result.Contains(item))
-				{
-					result.Add(item);
-				}
-			}
-			return result;
+			return new ArrayList(OverlapToSingle(new List<object>(list.ToArray())));
 		}
 
 		/// <summary>
