@@ -8,11 +8,9 @@ packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //'
 runner="$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
 export MONO_IOMAP=all
 set +e
-if [ -z "$DISPLAY" ]; then
-	xvfb-run -a mono "$runner" tests/bin/Debug/net48/Tests.dll -noshadow -xml tests/bin/results.xml
-else
-	mono "$runner" tests/bin/Debug/net48/Tests.dll -noshadow -xml tests/bin/results.xml
-fi
+xvfb=""
+[ -z "$DISPLAY" ] && xvfb="xvfb-run -a"
+$xvfb mono "$runner" tests/bin/Debug/net48/Tests.dll -noshadow -xml tests/bin/results.xml
 status=$?
 set -e
 passed=$(grep -o '<assembly [^>]*' tests/bin/results.xml | sed -n 's/.* passed="\([0-9]*\)".*/\1/p')

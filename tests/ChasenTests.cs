@@ -1,20 +1,10 @@
 using System.Collections.Generic;
 using System.IO;
-using System.Text;
 using ChasenLibrary;
 using Xunit;
 
 public class ChasenTests
 {
-	static readonly Encoding SJIS = Encoding.GetEncoding("Shift_JIS");
-
-	static string TempDir()
-	{
-		string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-		Directory.CreateDirectory(dir);
-		return dir;
-	}
-
 	[Fact]
 	public void ChasenOutputBecomesWordCsvOfChosenHinsi()
 	{
@@ -53,9 +43,9 @@ public class ChasenTests
 			"行く\tイク\t行く\t動詞-自立\t五段・カ行促音便\t基本形",
 			"EOS",
 		};
-		string dir = TempDir();
+		string dir = TestSupport.TempDir();
 		string input = Path.Combine(dir, "chasen_output.tmp"), csv = Path.Combine(dir, "out.csv");
-		File.WriteAllLines(input, chasenOutput, SJIS);
+		File.WriteAllLines(input, chasenOutput, MyLib.IO.ShiftJIS);
 
 		ChasenAnalyizeSetting setting = new ChasenAnalyizeSetting();
 		setting.SetUseHinsiList(new List<string> { "名詞", "動詞-自立" });
@@ -64,7 +54,7 @@ public class ChasenTests
 		ChasenLib.Analyze2(input, csv, setting);
 
 		Assert.Equal(",太郎,東京,大学,3年間,経済学,学ん\r\n,花子,京都,住ん,いる\r\n,2人,毎年,夏,海,行く\r\n",
-			File.ReadAllText(csv, SJIS));
+			File.ReadAllText(csv, MyLib.IO.ShiftJIS));
 		Directory.Delete(dir, true);
 	}
 
@@ -109,11 +99,11 @@ public class ChasenTests
 	[Fact]
 	public void SeparateConvertKeepsOneBlankLineForARunOfBlankPieces()
 	{
-		string dir = TempDir();
+		string dir = TestSupport.TempDir();
 		string input = Path.Combine(dir, "in.txt"), output = Path.Combine(dir, "out.txt");
-		File.WriteAllText(input, "一。二。。。三。。。。四\r\n", SJIS);
+		File.WriteAllText(input, "一。二。。。三。。。。四\r\n", MyLib.IO.ShiftJIS);
 		ChasenLib.SeparateConvert(input, output, "。");
-		Assert.Equal("一\r\n二\r\n\r\n三\r\n\r\n四\r\n", File.ReadAllText(output, SJIS));
+		Assert.Equal("一\r\n二\r\n\r\n三\r\n\r\n四\r\n", File.ReadAllText(output, MyLib.IO.ShiftJIS));
 		Directory.Delete(dir, true);
 	}
 }

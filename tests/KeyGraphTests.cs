@@ -54,7 +54,7 @@ public class KeyGraphTests
 	[Fact]
 	public void AnalysisFindsBlackNodesLinksAndTheRedNodeBetweenThem()
 	{
-		WordManage.GetInstance().Clear();
+		TestSupport.ResetWordManage();
 		string file = WriteCsv("analyze.csv",
 			"経済,市場", "経済,市場", "経済,市場", "経済,市場", "経済,市場,政策",
 			"教育,学校", "教育,学校", "教育,学校", "教育,学校,政策", "政策,今日,今日");
@@ -154,7 +154,7 @@ public class KeyGraphTests
 	[Fact]
 	public void KamisibaiPutsSharedWordsAtOnePlaceInsideTheBorder()
 	{
-		WordManage.GetInstance().Clear();
+		TestSupport.ResetWordManage();
 		KeyGraphAnalyze kga1 = Analyze(WriteCsv("k1.csv", "経済,市場", "経済,市場", "経済,市場,政策", "教育,学校", "教育,学校,政策"), 4, 2, 1);
 		KeyGraphAnalyze kga2 = Analyze(WriteCsv("k2.csv", "経済,政策", "経済,政策", "経済,政策,環境", "森林,環境", "森林,環境,市場"), 4, 2, 1);
 		KamisibaNodes nodes = new KamisibaNodes();

@@ -1,13 +1,10 @@
 using System.Drawing;
 using System.IO;
-using System.Text;
 using KeyGraph.NodeImage;
 using Xunit;
 
 public class NodeImageTests
 {
-	static readonly Encoding SJIS = Encoding.GetEncoding("Shift_JIS");
-
 	static string NewDir()
 	{
 		string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
@@ -27,7 +24,7 @@ public class NodeImageTests
 		set.AllClear();
 		try
 		{
-			File.WriteAllText(Path.Combine(dir, "list.txt"), "犬,sub/b.png\r\n猫\r\n", SJIS);
+			File.WriteAllText(Path.Combine(dir, "list.txt"), "犬,sub/b.png\r\n猫\r\n", MyLib.IO.ShiftJIS);
 			set.InputData(Path.Combine(dir, "list.txt"));
 			Assert.True(set.ContainsItem("犬"));
 			Assert.False(set.ContainsItem("猫"));
@@ -62,8 +59,8 @@ public class NodeImageTests
 		set.AllClear();
 		try
 		{
-			File.WriteAllText(Path.Combine(dir, "list.txt"), "犬,sub/b.png\r\n犬,sub/b.png\r\n猫,none.png\r\n", SJIS);
-			File.WriteAllText(Path.Combine(dir, "bad.png"), "not an image", SJIS);
+			File.WriteAllText(Path.Combine(dir, "list.txt"), "犬,sub/b.png\r\n犬,sub/b.png\r\n猫,none.png\r\n", MyLib.IO.ShiftJIS);
+			File.WriteAllText(Path.Combine(dir, "bad.png"), "not an image", MyLib.IO.ShiftJIS);
 			set.InputData(Path.Combine(dir, "nolist.txt"));
 			set.InputData(Path.Combine(dir, "list.txt"));
 			set.AddImageSet("鳥", Path.Combine(dir, "bad.png"));

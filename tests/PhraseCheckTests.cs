@@ -13,14 +13,12 @@ public class PhraseCheckTests : IDisposable
 	public PhraseCheckTests()
 	{
 		Directory.CreateDirectory(dir);
-		WordManage.GetInstance().Clear();
-		WordManage.GetInstance().IsOneWordDel = false;
+		TestSupport.ResetWordManage();
 	}
 
 	public void Dispose()
 	{
-		WordManage.GetInstance().Clear();
-		WordManage.GetInstance().IsOneWordDel = false;
+		TestSupport.ResetWordManage();
 		Directory.Delete(dir, true);
 	}
 

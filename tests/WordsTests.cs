@@ -1,40 +1,22 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Text;
 using keygraph;
 using keygraph.partition;
 using Xunit;
 
 public class WordsTests
 {
-	static readonly Encoding sjis = Encoding.GetEncoding("Shift_JIS");
-
-	static string TempDir()
-	{
-		string dir = Path.Combine(Path.GetTempPath(), "words" + Path.GetRandomFileName());
-		Directory.CreateDirectory(dir);
-		return dir;
-	}
-
-	static WordManage Reset()
-	{
-		WordManage wm = WordManage.GetInstance();
-		wm.Clear();
-		wm.IsOneWordDel = false;
-		return wm;
-	}
-
 	// 削除語ファイル（タブ区切り）の語は、次の解析のノードに出ない
 	[Fact]
 	public void AnalysisLosesWordsOfTheDeleteWordFile()
 	{
-		string dir = TempDir();
+		string dir = TestSupport.TempDir();
 		string csv = Path.Combine(dir, "data.csv");
-		File.WriteAllText(csv, "東京,大阪,温泉\r\n東京,温泉,観光\r\n大阪,観光,東京\r\n", sjis);
+		File.WriteAllText(csv, "東京,大阪,温泉\r\n東京,温泉,観光\r\n大阪,観光,東京\r\n", MyLib.IO.ShiftJIS);
 		string del = Path.Combine(dir, "del.txt");
-		File.WriteAllText(del, "温泉\t観光\r\n", sjis);
-		Reset().InputDelWordFile(del);
+		File.WriteAllText(del, "温泉\t観光\r\n", MyLib.IO.ShiftJIS);
+		TestSupport.ResetWordManage().InputDelWordFile(del);
 		try
 		{
 			KeyGraphAnalyze kga = new KeyGraphAnalyze();
@@ -46,7 +28,7 @@ public class WordsTests
 		}
 		finally
 		{
-			Reset();
+			TestSupport.ResetWordManage();
 			Directory.Delete(dir, true);
 		}
 	}
@@ -55,7 +37,7 @@ public class WordsTests
 	[Fact]
 	public void IsDelWordSkipsNotUseRowsAndDropsOneCharacterWords()
 	{
-		WordManage wm = Reset();
+		WordManage wm = TestSupport.ResetWordManage();
 		try
 		{
 			wm.AddDelWord("温泉");
@@ -76,7 +58,7 @@ public class WordsTests
 		}
 		finally
 		{
-			Reset();
+			TestSupport.ResetWordManage();
 		}
 	}
 
@@ -85,10 +67,10 @@ public class WordsTests
 	[Fact]
 	public void PartitionSplitsLinesByDistinctWordCount()
 	{
-		string dir = TempDir();
+		string dir = TestSupport.TempDir();
 		string csv = Path.Combine(dir, "in.csv");
-		File.WriteAllLines(csv, new string[] { "b,a,b", "a", "", "c,del", "a,b,c", "d,d", "del", "e" }, sjis);
-		Reset().AddDelWord("del");
+		File.WriteAllLines(csv, new string[] { "b,a,b", "a", "", "c,del", "a,b,c", "d,d", "del", "e" }, MyLib.IO.ShiftJIS);
+		TestSupport.ResetWordManage().AddDelWord("del");
 		try
 		{
 			string[] ones = { "a", "c,del", "d,d", "e" };
@@ -97,7 +79,7 @@ public class WordsTests
 		}
 		finally
 		{
-			Reset();
+			TestSupport.ResetWordManage();
 			Directory.Delete(dir, true);
 		}
 	}
@@ -112,6 +94,6 @@ public class WordsTests
 		string[] parts = { "1-3_1", "2-3_1(same)", "3-3_3" };
 		Assert.Equal(parts.Length, fp.FileList.Count);
 		// 出力フォルダに書かれている
-		return parts.Select(p => File.ReadAllLines(Path.Combine(dir, name + p + ".csv"), sjis)).ToArray();
+		return parts.Select(p => File.ReadAllLines(Path.Combine(dir, name + p + ".csv"), MyLib.IO.ShiftJIS)).ToArray();
 	}
 }
