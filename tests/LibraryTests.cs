@@ -85,8 +85,8 @@ public class LibraryTests
 		Assert.True(loaded.Load(Path.Combine(dir, "r.dic")));
 
 		// 1 は連想語が刺激語の上位語、2 は刺激語が連想語の上位語。上位語は重複なし
-		loaded.ExtendCSVFile(Write("d.csv", "犬,猫\r\nりんご\r\n\r\n果物,動物\r\n"), Path.Combine(dir, "e.csv"));
-		Assert.Equal(new[] { "犬,猫,<extend>,動物", "りんご,<extend>,果物", "", "果物,動物" }, MyLib.String.String2Lines(MyLib.IO.TextFileRead(Path.Combine(dir, "e.csv"))));
+		loaded.ExtendCSVFile(Write("d.csv", "犬,猫\r\nりんご\r\n\r\n果物,動物\r\n犬\r\n"), Path.Combine(dir, "e.csv"));
+		Assert.Equal(new[] { "犬,猫,<extend>,動物", "りんご,<extend>,果物", "", "果物,動物", "犬,<extend>,動物" }, MyLib.String.String2Lines(MyLib.IO.TextFileRead(Path.Combine(dir, "e.csv"))));
 
 		loaded.Words.SetNotUseWord(Write("n.txt", "猫\r\nない語\r\n"));
 		loaded.Words.SaveNotUseWord(Path.Combine(dir, "n2.txt"));
@@ -98,11 +98,13 @@ public class LibraryTests
 	{
 		RensoDictionary dic = new RensoDictionary();
 		dic.CreateDic(Write("r.csv", RensoCsv));
-		IS2Data data = IS2Data.Load(Write("d.csv", "猫,犬\r\nりんご\r\n"));
-		data.Save(Path.Combine(dir, "d.is2"));
-		dic.ExtendIS2File(data);
+		IS2Data.Load(Write("d.csv", "猫,犬\r\nりんご\r\n")).Save(Path.Combine(dir, "d.is2"));
+		// 読み込んだ .is2 の Save() は、その読み込んだファイルへ書く
+		IS2Data.Load(Path.Combine(dir, "d.is2")).Save(Path.Combine(dir, "copy.is2"));
+		dic.ExtendIS2File(IS2Data.Load(Path.Combine(dir, "copy.is2")));
 
-		List<Line> lines = IS2Data.Load(Path.Combine(dir, "d.is2")).Lines;
+		Assert.Empty(IS2Data.Load(Path.Combine(dir, "d.is2")).Lines[0].GetExtendWord());
+		List<Line> lines = IS2Data.Load(Path.Combine(dir, "copy.is2")).Lines;
 		Assert.Equal(new[] { "動物" }, lines[0].GetExtendWord());
 		Assert.Equal("犬", lines[0].ExtendWordPairList[0].Value);
 		Assert.Equal(new[] { "果物" }, lines[1].GetExtendWord());
@@ -125,9 +127,9 @@ public class LibraryTests
 			Assert.Equal("名詞-固有名詞-人名-名", line.ChasenResultList[0].Value);
 
 			Cabocha.Cabocha cabocha = new Cabocha.Cabocha(Stub("cabocha.exe"));
-			cabocha.SetInputText("山田太郎は花子と会った。\r\n");
+			cabocha.SetInputText("山田太郎は花子と会った。\r\n会ったのは山田花子\r\n田中太郎は来た。\r\n彼は佐藤次郎\r\n");
 			cabocha.Start();
-			Assert.Equal(new object[] { "山田太郎", "花子" }, new CabochaAnalyize().GetPersonList(cabocha.GetOutput()).ToArray());
+			Assert.Equal(new object[] { "山田太郎", "花子", "山田花子", "田中太郎", "佐藤次郎" }, new CabochaAnalyize().GetPersonList(cabocha.GetOutput()).ToArray());
 		}
 		finally
 		{

@@ -120,7 +120,7 @@ namespace RensoDic
             {
                 temp = fl.ReadLine();
 
-                if (temp.Length > 1)
+                if (temp.Length > 0)
                 {
                     //	リストクリア
                     eList.Clear();

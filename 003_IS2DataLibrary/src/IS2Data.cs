@@ -158,6 +158,8 @@ namespace IS2DataLibrary
             {
                 line.Parent = obj;
             }
+            // Save() writes back to the file that was loaded, whatever name the XML holds.
+            obj.FileName = filename;
             return obj;
         }
 

@@ -187,9 +187,8 @@ namespace Cabocha
                     //人名
                     if (_bPERSON)
                     {
-                        // I-PERSON rows extend the current name. Any other tag ends it, even a new
-                        // B-PERSON, which is then not started. A name still open at the end of the
-                        // text is never added.
+                        // I-PERSON rows extend the current name. Any other tag ends it, and a new
+                        // B-PERSON then starts the next name below.
                         if (columns[6].Equals("I-PERSON"))
                         {
                             _strPerson += columns[0];
@@ -201,7 +200,7 @@ namespace Cabocha
                             _bPERSON = false;
                         }
                     }
-                    else
+                    if (!_bPERSON)
                     {
                         if (columns[6].Equals("B-PERSON"))
                         {
@@ -210,6 +209,10 @@ namespace Cabocha
                         }
                     }
                 }
+            }
+            if (_bPERSON)
+            {
+                alPersons.Add(_strPerson);
             }
             return alPersons;
         }
