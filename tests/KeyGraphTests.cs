@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using keygraph;
 using keygraph.kamisibai;
+using keygraph.Draw;
 using MyLib.Console;
 using Xunit;
 
@@ -149,6 +151,24 @@ public class KeyGraphTests
 		bad.SetOpts("f=?", "p=?", "h", "help", "hide", "d=?", "CloseAll");
 		Assert.Throws<ArgumentException>(delegate { bad.Parse(); });
 		Assert.True(bad.IsDefined("h"));
+	}
+
+	[Fact]
+	public void SameStructuredRedNodesAreListedAndTheProposalJoinsTheTwoClusters()
+	{
+		TestSupport.ResetWordManage();
+		// two triangles of black nodes; 橋 and 霧 both link to each, and 政策-先生 joins them
+		KeyGraphAnalyze kga = Analyze(WriteCsv("propose.csv",
+			"経済,市場,政策", "経済,市場,政策", "経済,市場,政策", "経済,市場,政策", "教育,学校,先生", "教育,学校,先生", "教育,学校,先生", "教育,学校,先生",
+			"経済,橋,教育", "政策,橋,先生", "経済,霧,教育", "政策,霧,先生", "政策,先生"), 6, 6, 2);
+		// the last group of red nodes with the same links is written too
+		Assert.Matches("Red Node List --------------- \r\n(霧,橋|橋,霧)\r\n$", kga.AnalyezeText());
+
+		// as the red node palette asks the graph: each cluster's node that links to the other cluster
+		MixKeyGraphControl2 graph = new MixKeyGraphControl2();
+		graph.ProposeRedNode(kga.Nodes.SearchItemNode("橋"));
+		List<ItemLink> proposed = (List<ItemLink>)typeof(MixKeyGraphControl2).GetField("proposeRedLinkList", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(graph);
+		Assert.Equal(new[] { "教育-橋", "橋-経済" }, Links(proposed).ToArray());
 	}
 
 	[Fact]

@@ -267,7 +267,7 @@ namespace keygraph
                 // With Ctrl held, linked nodes come along. Those farther than 80 close a quarter
                 // of the gap each move; for example, a node at 0 with this node at 100 goes to 25.
                 // Nearer ones shift by the same step as the cursor.
-                if (IsControlKey)
+                if (IsControlKey && this.itemnode.LinkNodeList != null)
                 {
                     ItemNode child;
                     foreach (ItemNode tmp in this.itemnode.LinkNodeList)

@@ -1761,7 +1761,7 @@ namespace keygraph
 
 			// Red nodes with identical link lists are grouped together. Sorting puts equal keys
 			// next to each other, and a group is written when a run of two or more equal keys
-			// ends.
+			// ends, the last run after the loop.
 			analyze.Append("The same structural  Red Node List --------------- \r\n");
 			{
 				ListWithSortKey sortList = new ListWithSortKey();
@@ -1794,6 +1794,11 @@ namespace keygraph
 						hit = false;
 						prv = str;
 					}
+				}
+				if (hit)
+				{
+					analyze.Append(MyLib.List.ListToString(sortList.Search(prv)));
+					analyze.Append("\r\n");
 				}
 			}
 			return analyze.ToString();

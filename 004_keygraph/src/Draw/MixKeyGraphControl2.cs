@@ -465,13 +465,13 @@ namespace keygraph.Draw
                 {
                     // Alpha scales with log frequency between 30 and 100. Example: min 2, max 32,
                     // node count 8 gives number = ln 16 ≈ 2.77, val = ln 4 ≈ 1.39, alpha =
-                    // floor(1.39/2.77*70+30) = 65. When min equals max, number is 0 and the
-                    // division is not finite.
+                    // floor(1.39/2.77*70+30) = 65. When min equals max, number is 0 and every
+                    // node gets 100.
                     double number = -Math.Log(min_cnt / (double)max_cnt);
                     double val = -Math.Log(node.ItemCount / (double)max_cnt);
                     // The most frequent node gets 100 and the least frequent 30, so rare words
                     // fade rather than vanish.
-                    int alpha = (int)Math.Floor((number - val) / number * 70.0 + 30.0);
+                    int alpha = number > 0 ? (int)Math.Floor((number - val) / number * 70.0 + 30.0) : 100;
                     r = 15;
                     trushB = new SolidBrush(Color.FromArgb(alpha, Color.Black));
                     g.FillEllipse(trushB, node.X - r, node.Y - r, r * 2, r * 2);
@@ -1341,7 +1341,7 @@ namespace keygraph.Draw
 						ItemRedLink redcluster2 = rL[j2];
 						List<ItemNode> templist = new List<ItemNode>();
 						templist.AddRange(redcluster.Cluster.SearchLinkNode2(redcluster2.Cluster));
-						templist.AddRange(redcluster2.Cluster.SearchLinkNode2(redcluster2.Cluster));
+						templist.AddRange(redcluster2.Cluster.SearchLinkNode2(redcluster.Cluster));
 						foreach(ItemNode tmpNode in templist)
 						{
 							ItemLink tLink = new ItemLink(node,tmpNode);
