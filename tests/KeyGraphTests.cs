@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Drawing;
 using System.Reflection;
+using System.Windows.Forms;
 using keygraph;
 using keygraph.kamisibai;
 using keygraph.Draw;
@@ -169,6 +171,43 @@ public class KeyGraphTests
 		graph.ProposeRedNode(kga.Nodes.SearchItemNode("橋"));
 		List<ItemLink> proposed = (List<ItemLink>)typeof(MixKeyGraphControl2).GetField("proposeRedLinkList", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(graph);
 		Assert.Equal(new[] { "教育-橋", "橋-経済" }, Links(proposed).ToArray());
+	}
+
+	[Fact]
+	public void SharedWordsKeepTheirEarlierPlaceAndAResizeKeepsTheKamisibaiLayout()
+	{
+		TestSupport.ResetWordManage();
+		string file = WriteCsv("again.csv", "経済,市場", "経済,市場", "経済,市場,政策", "教育,学校", "教育,学校,政策", "政策,今日");
+		KeyGraphAnalyze pre = Analyze(file, 4, 2, 1);
+		int i = 0;
+		foreach (ItemNode node in pre.Nodes.BlackRedNodeList)
+		{
+			node.X = 100 + 60 * i;
+			node.Y = 80 + 40 * i++;
+		}
+		KeyGraphAnalyze kga = Analyze(file, 4, 2, 1);
+
+		// as DataForm.Analyze joins a new analysis to the graph of an MDI child window; the worker runs these springs
+		Form mdi = new Form();
+		mdi.IsMdiContainer = true;
+		Form child = new Form();
+		child.MdiParent = mdi;
+		child.ClientSize = new Size(600, 400);
+		MixKeyGraphControl2 graph = new MixKeyGraphControl2();
+		graph.Dock = DockStyle.Fill;
+		child.Controls.Add(graph);
+		graph.SetKeyGraph(pre, kga);
+		graph.SpringCalculateRepeatWithGensui(20, 1.5f);
+		foreach (ItemNode node in kga.Nodes.BlackNodeList)
+		{
+			Assert.Equal(pre.Nodes.SearchItemNode(node.Name).Point, node.Point);
+		}
+
+		// 紙芝居 turns ReLayout off and places the nodes; a later resize leaves them there
+		graph.ReLayout = false;
+		kga.Nodes.BlackNodeList[0].Point = new PointF(300, 200);
+		child.ClientSize = new Size(500, 350);
+		Assert.Equal(new PointF(300, 200), kga.Nodes.BlackNodeList[0].Point);
 	}
 
 	[Fact]

@@ -303,6 +303,8 @@ namespace keygraph
 		protected override void OnLoad(EventArgs e)
 		{
 			base.OnLoad(e);
+			// The docked controls are laid out first, so the first layout spreads the nodes over the window size.
+			PerformLayout();
 			mixKeyGraphControl1.SetKeyGraph(keyGraph);
 		}
 

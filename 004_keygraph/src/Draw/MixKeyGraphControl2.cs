@@ -904,6 +904,14 @@ namespace keygraph.Draw
 					// graph, so shared words stay aligned with the background drawing. This runs
 					// before and after the spring step so forces cannot move them.
 					matchnode.itemnode.Point = matchnode.itemnode_pre.Point;
+					// The spring steps move kgdd's copies and UpDate writes them back, so the copy is pinned too.
+					foreach(ItemNode copy in kgdd.BlackRedNodeList)
+					{
+						if(copy.Name == matchnode.itemnode.Name)
+						{
+							copy.Point = matchnode.itemnode_pre.Point;
+						}
+					}
 				}
 			}
 		}
@@ -1132,7 +1140,12 @@ namespace keygraph.Draw
 					CenterConvert(0.1f);
 				}
 				BorderJudgment();
-				MatchAttractive();
+				// With ReLayout off, as after 紙芝居, a resize keeps the layout and does not put
+				// shared nodes back on their earlier-graph places.
+				if(this.reLayout==true)
+				{
+					MatchAttractive();
+				}
 			}
 		}
 
