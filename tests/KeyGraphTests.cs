@@ -174,6 +174,19 @@ public class KeyGraphTests
 	}
 
 	[Fact]
+	public void NoRedLinkJoinsTwoBlackNodesWhereARedNodeJoinsTheClusters()
+	{
+		TestSupport.ResetWordManage();
+		KeyGraphAnalyze kga = Analyze(WriteCsv("redlink.csv",
+			"犬,猫,鳥", "犬,猫", "犬,鳥", "猫,鳥", "犬,猫,鳥", "海,山,川", "海,山", "海,川", "山,川", "海,山,川",
+			"橋,犬,海", "橋,猫,山", "雨,犬", "風,海", "霧,鳥", "霧,川"), 6, 6, 1);
+		Assert.Equal(new[] { "橋", "霧" }, Names(kga.Nodes.RedNodeListWithoutBlackNode).ToArray());
+		Assert.Equal(8, kga.Links.RedLinkList.Count);
+		foreach (ItemLink link in kga.Links.RedLinkList)
+			Assert.True(link.Item1.Name == "橋" || link.Item1.Name == "霧" || link.Item2.Name == "橋" || link.Item2.Name == "霧", link.Item1.Name + "-" + link.Item2.Name);
+	}
+
+	[Fact]
 	public void SharedWordsKeepTheirEarlierPlaceAndAResizeKeepsTheKamisibaiLayout()
 	{
 		TestSupport.ResetWordManage();

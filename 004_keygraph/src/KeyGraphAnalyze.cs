@@ -738,7 +738,7 @@ namespace keygraph
 						// （クラスター間をつなげる）
 						foreach (ItemCluster linkCluster in node.LinkCluster.Keys)
 						{
-							if(!cluster.Equals(cluster))
+							if(!cluster.Equals(linkCluster))
 								itemlinks.AddLinkCluster(cluster, linkCluster);
 						}
 					}
