@@ -181,9 +181,8 @@ public class KeyGraphTests
 			"犬,猫,鳥", "犬,猫", "犬,鳥", "猫,鳥", "犬,猫,鳥", "海,山,川", "海,山", "海,川", "山,川", "海,山,川",
 			"橋,犬,海", "橋,猫,山", "雨,犬", "風,海", "霧,鳥", "霧,川"), 6, 6, 1);
 		Assert.Equal(new[] { "橋", "霧" }, Names(kga.Nodes.RedNodeListWithoutBlackNode).ToArray());
-		Assert.Equal(8, kga.Links.RedLinkList.Count);
-		foreach (ItemLink link in kga.Links.RedLinkList)
-			Assert.True(link.Item1.Name == "橋" || link.Item1.Name == "霧" || link.Item2.Name == "橋" || link.Item2.Name == "霧", link.Item1.Name + "-" + link.Item2.Name);
+		// 8 red links, each from 橋 or 霧; none joins two black nodes
+		Assert.Equal(new[] { "山-橋", "山-霧", "川-橋", "川-霧", "橋-猫", "橋-鳥", "猫-霧", "霧-鳥" }, Links(kga.Links.RedLinkList).ToArray());
 	}
 
 	[Fact]
