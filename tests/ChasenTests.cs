@@ -97,6 +97,17 @@ public class ChasenTests
 	}
 
 	[Fact]
+	public void UncheckingAHinsiUnchecksItsParentsWhateverIsSelected()
+	{
+		ChasenHinsiTree tree = new ChasenHinsiTree();
+		tree.SetUseHinsi(new List<string> { "名詞", "名詞-一般", "動詞" });
+		System.Windows.Forms.TreeView view = (System.Windows.Forms.TreeView)tree.Controls[0];
+		view.SelectedNode = view.Nodes["動詞"];
+		view.Nodes["名詞"].Nodes["一般"].Checked = false;
+		Assert.Equal(new[] { "動詞" }, tree.GetUseHinsiList());
+	}
+
+	[Fact]
 	public void SeparateConvertKeepsOneBlankLineForARunOfBlankPieces()
 	{
 		string dir = TestSupport.TempDir();

@@ -43,7 +43,7 @@ public class LibraryTests
 	}
 
 	[Fact]
-	public void DeleteWordsAreHeldOnceAndRemoveOneOccurrence()
+	public void DeleteWordsAreHeldOnceAndRemoveEveryOccurrence()
 	{
 		IS2Data data = new IS2Data();
 		data.AddDelWord("犬");
@@ -52,8 +52,10 @@ public class LibraryTests
 		Assert.Equal(new[] { "犬", "猫" }, data.DelWordList);
 
 		List<string> words = new List<string> { "犬", "魚", "犬", "猫" };
-		Assert.Equal(new[] { "魚", "犬" }, data.ApplyDelWord(words));
+		Assert.Equal(new[] { "魚" }, data.ApplyDelWord(words));
 		Assert.Equal(4, words.Count);
+		data.AddLine(words, "");
+		Assert.Equal(new[] { "魚" }, data.Lines[0].GetWordWithExtend());
 	}
 
 	[Fact]
@@ -119,6 +121,8 @@ public class LibraryTests
 		try
 		{
 			Chasen chasen = new Chasen(Stub("chasen.exe"));
+			Assert.False(new Chasen(Stub("none.exe")).Test());
+			chasen.InputFileName = "in.txt";
 			chasen.SetInputText("太郎は東京で本を買う。\r\n");
 			chasen.Start();
 			ChasenLib.AnalyzeForIS2Data(chasen.OutputFileName, "a.is2", new ChasenAnalyizeSetting(0, true, true, true, false));
@@ -127,6 +131,7 @@ public class LibraryTests
 			Assert.Equal("名詞-固有名詞-人名-名", line.ChasenResultList[0].Value);
 
 			Cabocha.Cabocha cabocha = new Cabocha.Cabocha(Stub("cabocha.exe"));
+			cabocha.InputFileName = "in.txt";
 			cabocha.SetInputText("山田太郎は花子と会った。\r\n会ったのは山田花子\r\n田中太郎は来た。\r\n彼は佐藤次郎\r\n");
 			cabocha.Start();
 			Assert.Equal(new object[] { "山田太郎", "花子", "山田花子", "田中太郎", "佐藤次郎" }, new CabochaAnalyize().GetPersonList(cabocha.GetOutput()).ToArray());

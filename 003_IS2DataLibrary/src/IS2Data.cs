@@ -69,8 +69,8 @@ namespace IS2DataLibrary
         }
 
         /// <summary>
-        /// Works on a copy, so the caller's list is unchanged. Remove drops only the first match,
-        /// so a word appearing twice keeps one copy.
+        /// Works on a copy, so the caller's list is unchanged. Every occurrence of a delete word is
+        /// removed.
         /// </summary>
         public List<string> ApplyDelWord(List<string> list)
         {
@@ -79,7 +79,7 @@ namespace IS2DataLibrary
             {
                 if (newList.Contains(del))
                 {
-                    newList.Remove(del);
+                    newList.RemoveAll(w => w == del);
                 }
             }
             return newList;
@@ -132,8 +132,8 @@ namespace IS2DataLibrary
 
         public static IS2Data Load(string filename)
         {
-            // The extension test is case-sensitive, so "data.IS2" is read as CSV.
-            if (Path.GetExtension(filename).Equals(".is2"))
+            // The extension test ignores case, so "data.IS2" is read as IS2 data too.
+            if (Path.GetExtension(filename).Equals(".is2", StringComparison.OrdinalIgnoreCase))
             {
                 return LoadFromIS2(filename);
             }
@@ -184,9 +184,8 @@ namespace IS2DataLibrary
             }
             reader.Close();
 
-            // Only the bare file name is kept, so a later Save() writes relative to the current
-            // directory.
-            obj.FileName = Path.GetFileNameWithoutExtension(filename) + ".is2";
+            // The folder is kept, so a later Save() writes beside the CSV.
+            obj.FileName = Path.ChangeExtension(filename, ".is2");
 
             return obj;
         }

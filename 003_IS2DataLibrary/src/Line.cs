@@ -75,8 +75,8 @@ namespace IS2DataLibrary
                 {
                     if (returnList.Contains(del))
                     {
-                        // Only the first occurrence of each delete word is removed.
-                        returnList.Remove(del);
+                        // Every occurrence of each delete word is removed.
+                        returnList.RemoveAll(w => w == del);
                     }
                 }
             }

@@ -13,7 +13,7 @@ namespace IS2DataExample
 		{
 			if (args.Length < 2)
 			{
-				Console.WriteLine("使い方: IS2DataExample.exe 入力.csv 削除語.txt（.is2 は今のフォルダに書きます）");
+				Console.WriteLine("使い方: IS2DataExample.exe 入力.csv 削除語.txt（.is2 は CSV と同じフォルダに書きます）");
 				return;
 			}
 			IS2Data data = IS2Data.Load(args[0]);

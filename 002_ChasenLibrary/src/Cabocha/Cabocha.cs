@@ -38,8 +38,7 @@ namespace Cabocha
             //一時ファイルパス保存用
             inputFileTmp = "cabocha_input.tmp";
             outputFileTmp = "cabocha_out.tmp";
-            // The command line is built here once, so setting InputFileName afterwards changes
-            // only where SetInputText writes, not the file cabocha reads.
+            // Setting InputFileName later builds the command line again with the new file.
             chasenArgs_ = "-f1 -o " + outputFileTmp + " " + inputFileTmp;
             psi = new ProcessStartInfo();
             psi.FileName = chasenHomePath_ + "\\" + chasenExeFileName_;
@@ -91,7 +90,12 @@ namespace Cabocha
         public string InputFileName
         {
             get { return inputFileTmp; }
-            set { inputFileTmp = value; }
+            set
+            {
+                inputFileTmp = value;
+                chasenArgs_ = "-f1 -o " + outputFileTmp + " " + inputFileTmp;
+                psi.Arguments = chasenArgs_;
+            }
         }
         //
         /// <summary>

@@ -54,8 +54,7 @@ namespace ChasenLibrary
             // chasen.exe inherits that directory because no WorkingDirectory is set.
             inputFileTmp = "chasen_input.tmp";
             outputFileTmp = "chasen_output.tmp";
-            // The arguments are fixed here. Setting InputFileName later changes only the file
-            // SetInputText writes, not the file chasen.exe reads.
+            // Setting InputFileName later builds the arguments again with the new file.
             chasenArgs_ = "-o " + outputFileTmp + " " + inputFileTmp;
 
             psi = new ProcessStartInfo();
@@ -111,6 +110,8 @@ namespace ChasenLibrary
             set
             {
                 this.inputFileTmp = value;
+                chasenArgs_ = "-o " + outputFileTmp + " " + inputFileTmp;
+                psi.Arguments = chasenArgs_;
             }
         }
 
@@ -153,9 +154,9 @@ namespace ChasenLibrary
                 chasenProcess_.WaitForExit();
                 result = true;
             }
-            catch (Exception _e)
+            catch
             {
-                throw _e;
+                result = false;
             }
 
             return result;

@@ -41,8 +41,8 @@ namespace ChasenLibrary {
             long p = ptr.ToInt64();
             byte b = 0;
             ArrayList list = new ArrayList();
-            // Reads bytes until the first zero. That zero is also kept in the array, so the
-            // returned string ends with a '\0' character.
+            // Reads bytes until the first zero. That zero is also kept in the array, but it is
+            // left out of the returned string.
             while ((b = Marshal.ReadByte(new IntPtr(p + i))) != (byte)0) {
                 i++;
                 list.Add(b);
@@ -50,7 +50,7 @@ namespace ChasenLibrary {
             list.Add((byte)0);
             byte[] result = new byte[list.Count];
             list.CopyTo(0, result, 0, result.Length);
-            string str = Encoding.GetEncoding(932).GetString(result);
+            string str = Encoding.GetEncoding(932).GetString(result, 0, result.Length - 1);
             return str;
 
         }

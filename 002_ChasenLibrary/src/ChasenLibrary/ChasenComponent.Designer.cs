@@ -78,6 +78,7 @@ namespace ChasenLibrary
             }
             set {
                 this.inputFileTmp = value;
+                process1.StartInfo.Arguments = "-o \"" + outputFileTmp + "\" \"" + inputFileTmp + "\"";
             }
         }
 

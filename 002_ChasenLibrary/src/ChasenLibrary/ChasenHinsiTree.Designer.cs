@@ -126,7 +126,7 @@ namespace ChasenLibrary
 
         private void treeView1_AfterCheck(object sender, TreeViewEventArgs e) {
 
-            TreeNode tn = treeView1.SelectedNode;
+            TreeNode tn = e.Node;
 
             if (tn != null) {
                 if (!tn.Checked) {
