@@ -22,12 +22,12 @@ public class KeyGraphTests
 	}
 
 	// As MainForm.DataOpen and DataForm.Analyze join it.
-	static KeyGraphAnalyze Analyze(string file, int blacknode, int blacklink, int rednode)
+	static KeyGraphAnalyze Analyze(string file, int blacknode, int blacklink, int rednode, int cutcount = 1)
 	{
 		KeyGraphAnalyze kga = new KeyGraphAnalyze();
 		kga.SetWordManage(WordManage.GetInstance());
 		kga.MaxLinkCount = 5;
-		kga.CutCount = 1;
+		kga.CutCount = cutcount;
 		kga.FileName = file;
 		kga.AnalyzeSetUp(blacknode, blacklink, rednode, 0, Sort.Type.Jaccard, Sort.Type.Match);
 		kga.FileLoad();
@@ -75,6 +75,10 @@ public class KeyGraphTests
 		Assert.Equal(1, kga.Nodes.SearchItemNode("今日").ItemCount);
 		Assert.Equal(6, kga.BlackNodeTable().Rows.Count);
 		Assert.Contains("政策", kga.AnalyezeText());
+		// with a cut count of 5, the black node 教育 (4 times) has no red link candidate; its node window shows an empty table
+		kga = Analyze(file, 4, 2, 1, 5);
+		Assert.True(kga.Nodes.SearchItemNode("教育").IsBlackNode);
+		Assert.Equal(0, kga.Nodes.SearchItemNode("教育").CreatePreRedLinkTable().Rows.Count);
 	}
 
 	[Fact]

@@ -51,6 +51,26 @@ public class NodeImageTests
 		}
 	}
 
+	// マウスが画像のノードに乗ると、長い辺を120にして縦横比を保つ
+	[Fact]
+	public void HoveredNodeShowsItsPictureWithTheLongerSideAt120()
+	{
+		string dir = NewDir();
+		using (Bitmap b = new Bitmap(180, 90))
+		{
+			b.Save(Path.Combine(dir, "wide.png"), System.Drawing.Imaging.ImageFormat.Png);
+		}
+		keygraph.ItemNode node = new keygraph.ItemNode("犬");
+		node.ImageData = new ImageData("犬", dir, "wide.png");
+		keygraph.ItemNodeControl control = new keygraph.ItemNodeControl();
+		control.SetGraphStyle(new keygraph.GraphStyle());
+		control.Node = node;
+		typeof(System.Windows.Forms.Control).GetMethod("OnMouseEnter", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(control, new object[] { System.EventArgs.Empty });
+		Assert.Equal(new Size(120, 60), control.Size);
+		node.ImageData.Image.Dispose();
+		Directory.Delete(dir, true);
+	}
+
 	[Fact]
 	public void MissingFilesAndDuplicatesGoToErrText()
 	{

@@ -52,6 +52,10 @@ public class WordsTests
 
 			wm.AddDelWord("東京");
 			Assert.True(wm.IsDelWord("東京"));
+			// 管理画面で消した行は削除語でない
+			wm.WordDataSet.DelWordDataTable.Rows[1].Delete();
+			Assert.False(wm.IsDelWord("東京"));
+			wm.AddDelWord("東京");
 			wm.Clear();
 			Assert.Equal(0, wm.WordDataSet.DelWordDataTable.Rows.Count);
 			Assert.False(wm.IsDelWord("東京"));
@@ -76,6 +80,15 @@ public class WordsTests
 			string[] ones = { "a", "c,del", "d,d", "e" };
 			Assert.Equal(new string[][] { ones, ones, new string[] { "b,a,b", "a,b,c" } }, Partition(csv, dir, "r", false));
 			Assert.Equal(new string[][] { ones, ones, ones.Concat(new string[] { "b,a,b", "a,b,c" }).ToArray() }, Partition(csv, dir, "c", true));
+
+			// 分割数より行が少ないと、はじめの部分は空
+			FilePartition fp = new FilePartition();
+			fp.SetWordManage(WordManage.GetInstance());
+			fp.SetPara(csv, 9, false, dir, "s");
+			fp.StartAnalyze();
+			fp.Save();
+			Assert.Empty(File.ReadAllLines(Path.Combine(dir, "s1-9_0(same).csv")));
+			Assert.Equal(9, fp.FileList.Count);
 		}
 		finally
 		{

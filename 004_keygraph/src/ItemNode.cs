@@ -559,11 +559,13 @@ namespace keygraph
 		{
 			List<string> list = new List<string>();
 
-			// Throws if no linked node has been added, because linknodes is created only by
-			// AddLinkNode.
-			foreach (ItemNode node in linknodes)
+			// linknodes is created only by AddLinkNode, so a node without linked nodes gives "".
+			if (linknodes != null)
 			{
-				list.Add(node.Name);
+				foreach (ItemNode node in linknodes)
+				{
+					list.Add(node.Name);
+				}
 			}
 
 			list.Sort();
@@ -678,8 +680,8 @@ namespace keygraph
 		/// </summary>
 		public void BlackLinkClear()
 		{
-			// Throws when no black link has ever been added.
-			blacklinks.Clear();
+			// Nothing to clear when no black link has ever been added.
+			if (blacklinks != null) blacklinks.Clear();
 		}
 
 		#region nodelink_new
@@ -830,9 +832,9 @@ namespace keygraph
 			dc.Unique = false;
 			table.Columns.Add(dc);
 
-			// Throws when no red link has ever been added. Rows are in descending sort order of
+			// A node with no red link gives an empty table. Rows are in descending sort order of
 			// the red links.
-			List<ItemRedLink> redlist = new List<ItemRedLink>(redlinktable.Values);
+			List<ItemRedLink> redlist = redlinktable == null ? new List<ItemRedLink>() : new List<ItemRedLink>(redlinktable.Values);
 			redlist.Sort();
 			// 降順に変える
 			redlist.Reverse();

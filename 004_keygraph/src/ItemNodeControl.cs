@@ -398,6 +398,7 @@ namespace keygraph
                 // border in the node's colour.
                 Bitmap b = new Bitmap(itemnode.ImageData.Image, this.Width, this.Height);
                 g.DrawImage(b, 0, 0);
+                b.Dispose();
                 Pen p;
                 if (itemnode.IsBlackNode)
                 {
@@ -555,14 +556,14 @@ namespace keygraph
 		/// Resizes while keeping the node's centre fixed: the centre is read before the size
 		/// changes and written back after. The longer side is capped at maxWidth. Arguments are
 		/// (height, width), so callers pass Height first. Example: 240 high by 60 wide gives 120
-		/// high by 60 / (240 / 120) = 30 wide.
+		/// high by 60 * 120 / 240 = 30 wide.
 		/// </summary>
 		private void ChangeSize(int height,int width){
 			
 			float tmpx=x;
 			float tmpy=y;
             // Both sides under 120 are used as given; otherwise the longer side becomes 120 and
-            // the other is divided by the integer ratio.
+            // the other is scaled by the same ratio.
             if (maxWidth > height && maxWidth > width)
             {
                 this.Height = height;
@@ -571,11 +572,11 @@ namespace keygraph
             else if(maxWidth <= height&&height>width)
             {
                 this.Height = maxWidth;
-                this.Width = width / (height / maxWidth);
+                this.Width = width * maxWidth / height;
             }
             else
             {
-                this.Height = height / (width / maxWidth);
+                this.Height = height * maxWidth / width;
                 this.Width = maxWidth;
             }
 			x=tmpx;

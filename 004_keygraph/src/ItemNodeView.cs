@@ -18,14 +18,7 @@ namespace keygraph
 			string color = node.IsBlackNode ? "黒ノード" : (node.IsRedNode ? "赤ノード" : "");
 			label1.Text = node.Name + "　頻度 " + node.ItemCount + "　" + color;
 			Text = node.Name;
-			try
-			{
-				dataGridView1.DataSource = node.CreatePreRedLinkTable();
-			}
-			catch (NullReferenceException)
-			{
-				// 赤リンク候補がひとつもない語
-			}
+			dataGridView1.DataSource = node.CreatePreRedLinkTable();
 		}
 
 		#region Windows フォーム デザイナで生成されたコード

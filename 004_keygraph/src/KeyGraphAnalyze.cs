@@ -242,6 +242,7 @@ namespace keygraph
 					link.SortType = type;
 				}
 			}
+			blacklinknum = num;
 			itemlinks.ChangeBlackLinks(blacklinknum);
 		}
 
@@ -813,8 +814,8 @@ namespace keygraph
 		{
 			// Both tables are rebuilt from filterList each time, so entries from earlier loads do
 			// not remain.
-			filterTable.Clear();
-			skipFilterTable.Clear();
+			filterTable = new Dictionary<int, List<string>>();
+			skipFilterTable = new Dictionary<int, List<string>>();
 
 			if (filterList != null)
 			{
@@ -1165,7 +1166,7 @@ namespace keygraph
 		private void CreateBlackNodeTable()
 		{
 			// テーブルがあるときは、一時消す。
-			if (ds.Tables.Contains("BlackNode"))
+			if (ds != null && ds.Tables.Contains("BlackNode"))
 			{
 				ds.Tables.Remove("BlackNode");
 			}
@@ -1247,7 +1248,7 @@ namespace keygraph
 		private void CreateBlackLinkTable()
 		{
 			// テーブルがあるときは、一時消す。
-			if (ds.Tables.Contains("BlackLink"))
+			if (ds != null && ds.Tables.Contains("BlackLink"))
 			{
 				ds.Tables.Remove("BlackLink");
 			}
@@ -1431,7 +1432,7 @@ namespace keygraph
 
 		private void CreateRedLinkTable()
 		{
-			if (ds.Tables.Contains("RedLink"))
+			if (ds != null && ds.Tables.Contains("RedLink"))
 			{
 				ds.Tables.Remove("RedLink");
 			}

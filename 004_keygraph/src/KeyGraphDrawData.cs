@@ -33,8 +33,8 @@ namespace keygraph
         }
         /// <summary>
         /// Builds a detached copy of kga's nodes and links so positions can be edited without
-        /// touching kga until UpDate runs. Unlike the other lists, allNodeList is never reset here,
-        /// so calling SetData twice leaves the earlier copies in BlackRedNodeList.
+        /// touching kga until UpDate runs. Every list is reset here, so calling SetData twice keeps
+        /// only the new copies in BlackRedNodeList.
         /// </summary>
         public void SetData(KeyGraphAnalyze kga)
         {
@@ -44,6 +44,7 @@ namespace keygraph
             blackLinkList = new List<ItemLink>();
             redLinkList = new List<ItemLink>();
             hiddenLinkList = new List<ItemLink>();
+            allNodeList = new List<ItemNode>();
 
             ItemNode tmp;
             NodePair pair;

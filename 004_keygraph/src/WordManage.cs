@@ -168,11 +168,11 @@ namespace keygraph
 		/// </summary>
 		public bool ContainDelWord(string str)
 		{
-			// Scans every row, including rows marked NotUse, so a disabled word still counts as
-			// present and cannot be added again.
+			// Scans every row that is not deleted, including rows marked NotUse, so a disabled word
+			// still counts as present and cannot be added again.
 			foreach (WordManageDataSet.DelWordDataTableRow row in ds.DelWordDataTable)
 			{
-				if (row.Word.Equals(str))
+				if (row.RowState != System.Data.DataRowState.Deleted && row.Word.Equals(str))
 				{
 					return true;
 				}
@@ -200,8 +200,8 @@ namespace keygraph
 
 					foreach (WordManageDataSet.DelWordDataTableRow row in ds.DelWordDataTable)
 					{
-						// 使わないになっている行は含まない
-						if (row.NotUse == false)
+						// 削除された行と、使わないになっている行は含まない
+						if (row.RowState != System.Data.DataRowState.Deleted && row.NotUse == false)
 						{
 							newlist.Add(row.Word);
 						}

@@ -91,6 +91,8 @@ namespace keygraph.Draw
 			this.kga_pre=kga_pre;
 
 			this.kgd = new KeyGraphDraw(kga_pre);
+			kgdd = new KeyGraphDrawData();
+			kgdd.SetData(kga);
 			matchlist = GetMatchList();
 			layout();
 		}
@@ -473,6 +475,7 @@ namespace keygraph.Draw
                     // fade rather than vanish.
                     int alpha = number > 0 ? (int)Math.Floor((number - val) / number * 70.0 + 30.0) : 100;
                     r = 15;
+                    trushB.Dispose();
                     trushB = new SolidBrush(Color.FromArgb(alpha, Color.Black));
                     g.FillEllipse(trushB, node.X - r, node.Y - r, r * 2, r * 2);
                 }
@@ -604,6 +607,7 @@ namespace keygraph.Draw
 				int r = graphStyle.RedNodeRadius;
 				g.FillEllipse(trushR,point.X-r,point.Y-r,r*2,r*2);
 			}
+			trushR.Dispose();
 		}
 
         private void hiddenLinkDrawPaint(Graphics g)
@@ -1171,7 +1175,9 @@ namespace keygraph.Draw
 				backgroundWorker1.RunWorkerAsync();
 			}else{
 				// Waits for the running layout to finish by sleeping and retrying on the calling
-				// thread; RunWorkerAsync throws if called while the worker is busy.
+				// thread; RunWorkerAsync throws if called while the worker is busy. DoEvents lets
+				// the worker's completion run, which clears IsBusy.
+				Application.DoEvents();
 				Thread.Sleep(10);
 				SpringLarge();
 			}
@@ -1541,6 +1547,7 @@ namespace keygraph.Draw
 			int leftX = Math.Min(this.mouseStartPoint.X,this.mouseEndPoint.X);
 			int topY = Math.Min(this.mouseStartPoint.Y,this.mouseEndPoint.Y);
 			g.DrawRectangle(pen,leftX,topY,rightX-leftX,bottomY-topY);
+			pen.Dispose();
 		}
 
 		private void MixKeyGraphControl_Load(object sender, System.EventArgs e)

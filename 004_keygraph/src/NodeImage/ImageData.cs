@@ -149,6 +149,7 @@ namespace KeyGraph.NodeImage
 				this.imageData = src;
 				this.fileName = System.IO.Path.GetFileName(fullfilename);
 				this.path = System.IO.Path.GetDirectoryName(fullfilename);
+				readTry = true;
 				result = true;
 			}
 

@@ -296,8 +296,8 @@ namespace KeyGraph.NodeImage
             ArrayList al = new ArrayList(trueFileList.Split(new char[] { ',' }));
 
 
-            // 走査するディレクトリのパス
-            string basePath = path;
+            // 走査するディレクトリのパス（完全パスで、末尾の区切り文字なし）
+            string basePath = Path.GetFullPath(path).TrimEnd(Path.DirectorySeparatorChar);
             // スタック
             Stack ds = new Stack();
 

@@ -131,9 +131,10 @@ namespace keygraph.partition
             {
                 // This picks the last row index of slice k after sorting by word count. For
                 // example, with 10 rows and 3 parts the indices are 2, 5 and 9. If there are fewer
-                // kept rows than partitionnum, the first index can be -1.
+                // kept rows than partitionnum, the first index can be -1; that part takes key 0
+                // and so no rows.
                 int rowdatanum = (k * lwsk.Count / parnum)-1;
-                int key = lwsk.GetKey(rowdatanum);
+                int key = rowdatanum < 0 ? 0 : lwsk.GetKey(rowdatanum);
 
                 // A cut key equal to the previous one adds the previous list again, so file counts
                 // still match partitionnum. The first cut is compared against 0, and kept rows
