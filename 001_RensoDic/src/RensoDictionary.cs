@@ -109,24 +109,23 @@ namespace RensoDic
         {
             MyLib.File.FileReadLine fl = new MyLib.File.FileReadLine(inputFilename);
             ArrayList eList = new ArrayList();
-            StringBuilder sb = new StringBuilder();
 
             System.IO.StreamWriter sw = new System.IO.StreamWriter(outputFilename,
                 false, Encoding.GetEncoding("Shift_JIS"));
 
-            string temp = "";
+            string line = "";
 
             while (fl.ExistNextLine())
             {
-                temp = fl.ReadLine();
+                line = fl.ReadLine();
 
-                if (temp.Length > 0)
+                if (line.Length > 0)
                 {
                     //	リストクリア
                     eList.Clear();
-                    string[] e1 = temp.Split(',');
+                    string[] lineWords = line.Split(',');
 
-                    foreach (string w in e1)
+                    foreach (string w in lineWords)
                     {
                         Word eWord = words.Seach(w);
 
@@ -142,7 +141,7 @@ namespace RensoDic
                     //重複要素削除
                     eList = MyLib.ArrayListLib.OverlapToSingle(eList);
 
-                    sw.Write(temp);
+                    sw.Write(line);
 
                     if (eList.Count > 0)
                     {
@@ -166,9 +165,6 @@ namespace RensoDic
         /// <param name="is2Data"></param>
         public void ExtendIS2File(IS2DataLibrary.IS2Data is2Data)
         {
-            ArrayList eList = new ArrayList();
-            StringBuilder sb = new StringBuilder();
-
             List<Renso> list = new List<Renso>();
 
             foreach (IS2DataLibrary.Line line in is2Data.Lines)
@@ -177,7 +173,6 @@ namespace RensoDic
                 {
                     //	リストクリア
                     {
-                        eList.Clear();
                         list.Clear();
 
                         foreach (string w in line.WordList)

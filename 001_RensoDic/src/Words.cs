@@ -51,10 +51,10 @@ namespace RensoDic
             rensouWord.TypeId = int.Parse(kadai);
 
             //辞書に乗っている距離
-            double Dis = double.Parse(dis);
+            double distance = double.Parse(dis);
 
             //関連性データ生成
-            Renso rs = new Renso(sigekiWord, rensouWord, Dis);
+            Renso rs = new Renso(sigekiWord, rensouWord, distance);
             rensoList.Add(rs);
 
             //関連性によって上位下位を張り分ける
@@ -68,7 +68,7 @@ namespace RensoDic
             {
                 rensouWord.AddHypernymWord(sigekiWord);
                 //上位語は刺激語なので、連想語から刺激語への関連性にする
-                rensouWord.AddHypernymRenso(new Renso(rensouWord, sigekiWord, Dis));
+                rensouWord.AddHypernymRenso(new Renso(rensouWord, sigekiWord, distance));
             }
         }
 
@@ -82,13 +82,13 @@ namespace RensoDic
 
             while (sr.Peek() > 0)
             {
-                string str = sr.ReadLine();
+                string line = sr.ReadLine();
 
-                string[] e = str.Replace(" ", "").Split(',');
+                string[] fields = line.Replace(" ", "").Split(',');
 
-                if (e.Length > 3)
+                if (fields.Length > 3)
                 {
-                    this.DataInput(e[0], e[1], e[2], e[3]);
+                    this.DataInput(fields[0], fields[1], fields[2], fields[3]);
                 }
             }
             sr.Close();
@@ -132,11 +132,11 @@ namespace RensoDic
 
         public void ChengeUseFlag(string w)
         {
-            Word a = Seach(w);
+            Word word = Seach(w);
 
-            if (a != null)
+            if (word != null)
             {
-                a.IsUse = !a.IsUse;
+                word.IsUse = !word.IsUse;
             }
         }
 
@@ -168,16 +168,16 @@ namespace RensoDic
         /// </summary>
         public ICollection SelectWordCollection(int id)
         {
-            ArrayList a = new ArrayList();
+            ArrayList list = new ArrayList();
 
             foreach (Word w in wordTable.Values)
             {
                 if (w.TypeId == id)
                 {
-                    a.Add(w);
+                    list.Add(w);
                 }
             }
-            return a;
+            return list;
         }
 
         /// <summary>
@@ -255,8 +255,7 @@ namespace RensoDic
             }
             if (o is Words)
             {
-                Words w = (Words)o;
-                return w;
+                return (Words)o;
             }
             else
             {

@@ -60,11 +60,11 @@ namespace IS2DataLibrary
         public void AddLine(string chasenResult)
         {
 
-            string[] lineAry = chasenResult.Split((char)0x0A);
+            string[] lineAry = chasenResult.Split('\n');
 
             foreach (string line in lineAry)
             {
-                string[] wordAry = line.Split((char)0x09);
+                string[] wordAry = line.Split('\t');
             }
         }
 
@@ -145,28 +145,28 @@ namespace IS2DataLibrary
 
         public static IS2Data LoadFromIS2(string filename)
         {
-            IS2Data obj;
+            IS2Data data;
 
             XmlSerializer serializer = new XmlSerializer(typeof(IS2Data));
 
             using (FileStream fs = new FileStream(filename, FileMode.Open))
             {
-                obj = (IS2Data)serializer.Deserialize(fs);
+                data = (IS2Data)serializer.Deserialize(fs);
             }
-            // Parent is not in the XML, so each line is joined to obj again.
-            foreach (Line line in obj.Lines)
+            // Parent is not in the XML, so each line is joined to data again.
+            foreach (Line line in data.Lines)
             {
-                line.Parent = obj;
+                line.Parent = data;
             }
             // Save() writes back to the file that was loaded, whatever name the XML holds.
-            obj.FileName = filename;
-            return obj;
+            data.FileName = filename;
+            return data;
         }
 
         public static IS2Data ConvertFromCsv(string filename)
         {
             MyLib.File.FileReadLine reader = new MyLib.File.FileReadLine(filename);
-            IS2Data obj = new IS2Data();
+            IS2Data data = new IS2Data();
 
             while (reader.ExistNextLine())
             {
@@ -178,16 +178,16 @@ namespace IS2DataLibrary
                 is2Line.WordList = new List<string>(line.Split(",".ToCharArray(), StringSplitOptions.RemoveEmptyEntries));
                 is2Line.OriginalText = line;
                 // Parent is set here because the XML does not hold it.
-                is2Line.Parent = obj;
+                is2Line.Parent = data;
 
-                obj.Lines.Add(is2Line);
+                data.Lines.Add(is2Line);
             }
             reader.Close();
 
             // The folder is kept, so a later Save() writes beside the CSV.
-            obj.FileName = Path.ChangeExtension(filename, ".is2");
+            data.FileName = Path.ChangeExtension(filename, ".is2");
 
-            return obj;
+            return data;
         }
 
         public void Save(string filename)
