@@ -10,10 +10,10 @@ namespace Cabocha
     /// </summary>
     public class Cabocha
     {
-        private string chasenHomePath_ = @"C:\Program Files\CaboCha\bin";
-        private string chasenExeFileName_ = "cabocha.exe";
-        private string chasenArgs_;
-        private Process chasenProcess_;
+        private string cabochaHomePath_ = @"C:\Program Files\CaboCha\bin";
+        private string cabochaExeFileName_ = "cabocha.exe";
+        private string cabochaArgs_;
+        private Process cabochaProcess_;
         //テンポラリーファイルパス保存用
         private string inputFileTmp;
         private string outputFileTmp;
@@ -28,8 +28,8 @@ namespace Cabocha
         {
             // The path is split so the executable can be rebuilt from folder and file name in
             // initCabochaProcess.
-            chasenHomePath_ = Path.GetDirectoryName(fullpathexe);
-            chasenExeFileName_ = Path.GetFileName(fullpathexe);
+            cabochaHomePath_ = Path.GetDirectoryName(fullpathexe);
+            cabochaExeFileName_ = Path.GetFileName(fullpathexe);
             initCabochaProcess();
 
         }
@@ -39,10 +39,10 @@ namespace Cabocha
             inputFileTmp = "cabocha_input.tmp";
             outputFileTmp = "cabocha_out.tmp";
             // Setting InputFileName later builds the command line again with the new file.
-            chasenArgs_ = "-f1 -o " + outputFileTmp + " " + inputFileTmp;
+            cabochaArgs_ = "-f1 -o " + outputFileTmp + " " + inputFileTmp;
             psi = new ProcessStartInfo();
-            psi.FileName = chasenHomePath_ + "\\" + chasenExeFileName_;
-            psi.Arguments = chasenArgs_;
+            psi.FileName = cabochaHomePath_ + "\\" + cabochaExeFileName_;
+            psi.Arguments = cabochaArgs_;
             psi.UseShellExecute = false;
             // Standard output and input are redirected but never read or written. Results are
             // passed only through the temp files.
@@ -60,10 +60,10 @@ namespace Cabocha
             //chasenプロセスを起動
             try
             {
-                chasenProcess_ = Process.Start(psi);
+                cabochaProcess_ = Process.Start(psi);
                 // Start blocks until cabocha exits, so GetOutput can read the output file right
                 // after it.
-                chasenProcess_.WaitForExit();
+                cabochaProcess_.WaitForExit();
                 
             }
             catch
@@ -93,8 +93,8 @@ namespace Cabocha
             set
             {
                 inputFileTmp = value;
-                chasenArgs_ = "-f1 -o " + outputFileTmp + " " + inputFileTmp;
-                psi.Arguments = chasenArgs_;
+                cabochaArgs_ = "-f1 -o " + outputFileTmp + " " + inputFileTmp;
+                psi.Arguments = cabochaArgs_;
             }
         }
         //

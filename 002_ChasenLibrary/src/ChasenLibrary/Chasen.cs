@@ -172,15 +172,13 @@ namespace ChasenLibrary
             {
 
                 List<string> list_t = new List<string>();
-                string s_tmp;
                 // Split() with no arguments splits on any whitespace. Empty pieces from
                 // consecutive breaks are dropped.
                 foreach (string str in ChasenResource.HinsiTextFile.Split())
                 {
-                    s_tmp = str;
-                    if (s_tmp.Length > 0)
+                    if (str.Length > 0)
                     {
-                        list_t.Add(s_tmp);
+                        list_t.Add(str);
                     }
                 }
 

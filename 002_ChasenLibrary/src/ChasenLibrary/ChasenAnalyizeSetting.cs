@@ -88,18 +88,18 @@ namespace ChasenLibrary
 			useHinsiDic.Clear();
 			foreach(string s in useHinsiList)
 			{
-				string[] str = s.Split('-');
-				if(str.Length>0)
+				string[] strlist = s.Split('-');
+				if(strlist.Length>0)
 				{
-					if(useHinsiDic.ContainsKey(str[0]))
+					if(useHinsiDic.ContainsKey(strlist[0]))
 					{
-                        useHinsiDic[str[0]].Add(s);
+                        useHinsiDic[strlist[0]].Add(s);
 					}
 					else
 					{
                        List<string> templist = new List<string>();
                         templist.Add(s);
-                        useHinsiDic.Add(str[0], templist);
+                        useHinsiDic.Add(strlist[0], templist);
 					}
 				}
 			}

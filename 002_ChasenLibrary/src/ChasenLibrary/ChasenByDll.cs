@@ -43,15 +43,14 @@ namespace ChasenLibrary {
             ArrayList list = new ArrayList();
             // Reads bytes until the first zero. That zero is also kept in the array, but it is
             // left out of the returned string.
-            while ((b = Marshal.ReadByte(new IntPtr(p + i))) != (byte)0) {
+            while ((b = Marshal.ReadByte(new IntPtr(p + i))) != 0) {
                 i++;
                 list.Add(b);
             }
             list.Add((byte)0);
             byte[] result = new byte[list.Count];
             list.CopyTo(0, result, 0, result.Length);
-            string str = Encoding.GetEncoding(932).GetString(result, 0, result.Length - 1);
-            return str;
+            return Encoding.GetEncoding(932).GetString(result, 0, result.Length - 1);
 
         }
 
@@ -62,7 +61,7 @@ namespace ChasenLibrary {
             // in code page 932, so 7 are allocated.
             IntPtr p_str_in = Marshal.AllocHGlobal(b_str_in.Length + 1);
             Marshal.Copy(b_str_in, 0, p_str_in, b_str_in.Length);
-            Marshal.WriteByte(p_str_in, b_str_in.Length, (byte)0);
+            Marshal.WriteByte(p_str_in, b_str_in.Length, 0);
             return p_str_in;
 
         }
@@ -107,35 +106,35 @@ namespace ChasenLibrary {
         public string Analyze(string statement, ChasenAnalyizeSetting setting) {
 
             //文の分析
-            string andmap = this.Analyze(statement);
+            string analysis = this.Analyze(statement);
             // Each line is tab separated. Column 3 is the part of speech passed to setting. Column
             // 2 is used, or column 0 when column 2 is empty. Lines with fewer than four columns
             // are skipped. For example, "走っ\tハシッ\t走る\t動詞-自立" adds "走る,".
-            string[] andlines = andmap.Split('\n');
-            string andtree = "";
-            foreach (string andline in andlines) {
+            string[] lines = analysis.Split('\n');
+            string words = "";
+            foreach (string line in lines) {
                 //文の分析のEOSの処理
-                if (andline.Equals("EOS")) {
-                    andtree += "\r\n";
+                if (line.Equals("EOS")) {
+                    words += "\r\n";
                 }
                 else {
                     //文の分析の各IDの処理
-                    string[] columns = andline.Split('\t');
+                    string[] columns = line.Split('\t');
                     if (columns.Length > 3) {
                         if (setting.IsChoice(columns[3])) {
                             if(columns[2].Equals("")){
-                                andtree+=columns[0];
+                                words+=columns[0];
                             }else{
-                                andtree += columns[2];
+                                words += columns[2];
                             }
-                            andtree += ",";
+                            words += ",";
                         }
 
                     }
                 }
             }
 
-            return andtree;
+            return words;
 
         }
 

@@ -44,8 +44,7 @@ namespace ChasenLibrary
 
             inputFileTmp = System.IO.Path.GetTempPath() +"chasen_input";
             outputFileTmp = System.IO.Path.GetTempPath() + "chasen_out";
-            string args = "-o \"" + outputFileTmp + "\" \"" + inputFileTmp + "\"";
-            process1.StartInfo.Arguments = args;
+            process1.StartInfo.Arguments = "-o \"" + outputFileTmp + "\" \"" + inputFileTmp + "\"";
             process1.StartInfo.UseShellExecute = false;
             process1.StartInfo.RedirectStandardOutput = true;
             process1.StartInfo.RedirectStandardInput = true;

@@ -81,16 +81,14 @@ namespace ChasenLibrary
             nodeDictionary.Clear();
 
             TreeNode t_tmp;
-            string g_tmp;
             string[] array;
             TreeNodeCollection tc_tmp= treeView1.Nodes;
 
 
 
-            foreach (string g_tmp2 in MyLib.String.String2Lines(ChasenResource.HinsiTextFile)) {
+            foreach (string hinsi in MyLib.String.String2Lines(ChasenResource.HinsiTextFile)) {
 
-                g_tmp = g_tmp2;
-                array = g_tmp.Split('-');
+                array = hinsi.Split('-');
 
                 tc_tmp = treeView1.Nodes;
 

@@ -127,20 +127,20 @@ namespace ChasenLibrary
 			//変換（ここでは改行のみ変換）
 			StringBuilder	outstatement = new StringBuilder();
 			//前の行
-			string	presentString;
-			presentString = "";
+			string	previousString;
+			previousString = "";
 
 			foreach(string str in stringlist)
 			{
 				// A piece that is only "\r\n" is written only when the piece before it was also
-				// bare. Presetting presentString to "" stops a third one in a row from matching,
+				// bare. Presetting previousString to "" stops a third one in a row from matching,
 				// so a run of three blanks writes one line break.
 				if(str.Equals("\r\n"))
 				{	//改行の時はさらに前の行が改行だったら出力に追加
-					if(presentString.Equals("\r\n"))
+					if(previousString.Equals("\r\n"))
 					{
 						outstatement.Append(str);
-						presentString = "";
+						previousString = "";
 						continue;
 					}
 				}
@@ -149,7 +149,7 @@ namespace ChasenLibrary
 					outstatement.Append(str);
 				}
 				//現在の行を前の行に退避
-				presentString = str;
+				previousString = str;
 			}
 			//////////////////////////////
 			//出力
@@ -299,7 +299,7 @@ namespace ChasenLibrary
 			// whole file is never held in memory.
 			StreamWriter	wr = new StreamWriter(outputfilename, false,Encoding.GetEncoding("Shift_JIS"));
 			StringBuilder stringBuilder = new StringBuilder();
-			StringBuilder stringBuilder1 = new StringBuilder();
+			StringBuilder sourcestringbuilder = new StringBuilder();
 			while(sr.Peek() != -1)
 			{	//行の終わりまで繰り返し
 				str = sr.ReadLine();
@@ -307,19 +307,19 @@ namespace ChasenLibrary
 				if(str.Equals("EOS"))
 				{	//文章の終わりだったら改行を出力に追加
 					if(setting.AddOrignal)
-						stringBuilder.Append(",------------" + stringBuilder1.ToString());
+						stringBuilder.Append(",------------" + sourcestringbuilder.ToString());
 					stringBuilder.Append("\r\n");
 
 					wr.Write(stringBuilder.ToString());
 					stringBuilder.Length=0;
-					stringBuilder1.Length=0;
+					sourcestringbuilder.Length=0;
 				}
 				else
 				{
 					string[] columns = str.Split('\t');
 					if(columns.Length > 2)
 					{
-						stringBuilder1.Append(columns[0] );
+						sourcestringbuilder.Append(columns[0] );
 						if(setting.IsChoiceUseHinsiList(columns[3]))
 						{	//設定で選択しているものの場合
 							//特別処理：１文字の未知語は飛ばす
@@ -345,10 +345,10 @@ namespace ChasenLibrary
 							// written.
 							if(columns[3].Equals("名詞-数"))
 							{
-								string str1 = ChangeNumber(columns[1]);
-								if(str1.Length>0)
+								string digit = ChangeNumber(columns[1]);
+								if(digit.Length>0)
 								{
-									stringBuilder.Append(str1 );
+									stringBuilder.Append(digit );
 								}
 								else
 								{
