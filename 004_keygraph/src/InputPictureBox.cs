@@ -61,8 +61,8 @@ namespace keygraph
 			int x, y, width, height;
 			// The rectangle is widened by 2 pixels on each side, so a drag from (10,10) to (10,10)
 			// gives a 4 by 4 area at (8,8).
-			x = (int)Math.Min(start.X, end.X) - 2;
-			y = (int)Math.Min(start.Y, end.Y) - 2;
+			x = Math.Min(start.X, end.X) - 2;
+			y = Math.Min(start.Y, end.Y) - 2;
 			width = Math.Abs(start.X - end.X) + 4;
 			height = Math.Abs(start.Y - end.Y) + 4;
 			return new Rectangle(x, y, width, height);

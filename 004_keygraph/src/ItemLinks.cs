@@ -208,9 +208,9 @@ namespace keygraph {
 		public void ChangeBlackLinks(int blacklinknum) {
 			this.SortDesc<ItemLink>(this.blacklinklist);
 			this.blacklinklistfix.Clear();
-			int i = Sort.SearchOptimizeNumber<ItemLink>(blacklinknum,this.blacklinklist);
-			for(int l=0;l<i+1;l++) {
-				ItemLink link = this.blacklinklist[l];
+			int index = Sort.SearchOptimizeNumber<ItemLink>(blacklinknum,this.blacklinklist);
+			for(int i=0;i<index+1;i++) {
+				ItemLink link = this.blacklinklist[i];
 				link.IsBlacklink = true;
 				this.blacklinklistfix.Add(link);
 				link.Item1.AddBlackLink(link);
@@ -224,9 +224,9 @@ namespace keygraph {
 		public void ChangeRedLinks(int redlinknum) {
 			this.SortDesc<ItemRedLink>(this.preredlinklist);
 			this.preredlinklistfix.Clear();
-			int i = Sort.SearchOptimizeNumber<ItemRedLink>(redlinknum,this.preredlinklist);
-			for(int l=0;l<i+1;l++) {
-				ItemRedLink link = this.preredlinklist[l];
+			int index = Sort.SearchOptimizeNumber<ItemRedLink>(redlinknum,this.preredlinklist);
+			for(int i=0;i<index+1;i++) {
+				ItemRedLink link = this.preredlinklist[i];
 				link.IsRedLink = true;
 				link.Item.AddLinkCluster(link.Cluster,link.SortKey);
 				this.preredlinklistfix.Add(link);
@@ -258,8 +258,7 @@ namespace keygraph {
 			System.Collections.Generic.List<ItemNode> nodeList
 				= new System.Collections.Generic.List<ItemNode>();
 
-			foreach(float value0 in valueList) {
-				float value = (float)value0;
+			foreach(float value in valueList) {
 				if(value>=index) {
 					nodeList.Clear();
 					foreach(ItemRedLink link in this.preredlinklist) {
@@ -303,13 +302,13 @@ namespace keygraph {
 			if(list.Count>0) {
 				list.Sort();
 				list.Reverse();
-				float beforeval = (float)list[0];
+				float beforeval = list[0];
 				retlist.Add(beforeval);
 				for(int i=0;i<list.Count;i++) {
 					// The list is sorted descending, so a strictly smaller value is a new distinct
 					// one; equal values are skipped.
-					if(beforeval>(float)list[i]) {
-						beforeval = (float)list[i];
+					if(beforeval>list[i]) {
+						beforeval = list[i];
 						retlist.Add(beforeval);
 					}
 				}

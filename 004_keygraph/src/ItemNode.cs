@@ -370,9 +370,8 @@ namespace keygraph
 			}
 			set
 			{
-				System.Drawing.PointF p = value;
-				this.x = p.X;
-				this.y = p.Y;
+				this.x = value.X;
+				this.y = value.Y;
 			}
 		}
 
@@ -1011,11 +1010,9 @@ namespace keygraph
 				return 0;
 			}
 
-			ItemRedLink redLink;
 			double val;
-			foreach (ItemRedLink tempLink in redlinktable.Values)
+			foreach (ItemRedLink redLink in redlinktable.Values)
 			{
-				redLink = tempLink;
 				val = redLink.Index(type);
 				valsum += val;
 			}
@@ -1024,9 +1021,8 @@ namespace keygraph
 
 			if (valsum > 0)
 			{
-				foreach (ItemRedLink tempLink in redlinktable.Values)
+				foreach (ItemRedLink redLink in redlinktable.Values)
 				{
-					redLink = tempLink;
 					val = redLink.Index(type) / valsum;
 					entropy += val * Math.Log(val);
 				}
@@ -1047,21 +1043,18 @@ namespace keygraph
 
 			if (this.blackLinkTable != null)
 			{
-				ItemLink temp;
 				double val;
-				foreach (ItemLink tempLink in blackLinkTable.Values)
+				foreach (ItemLink link in blackLinkTable.Values)
 				{
-					temp = (ItemLink)tempLink;
-					val = temp.Index(type);
+					val = link.Index(type);
 					valsum += val;
 				}
 
 				if (valsum > 0)
 				{
-					foreach (ItemLink tempLink in blackLinkTable.Values)
+					foreach (ItemLink link in blackLinkTable.Values)
 					{
-						temp = tempLink;
-						val = temp.Index(type) / valsum;
+						val = link.Index(type) / valsum;
 						entropy += val * Math.Log(val);
 					}
 				}

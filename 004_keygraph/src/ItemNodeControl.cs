@@ -29,7 +29,7 @@ namespace keygraph
 		private bool IsControlKey=false;
 		private bool IsShiftKey=false;
         private bool IsMatchNode = false;
-        private int tmpRadius = 4;
+        private int defaultRadius = 4;
 
 		private bool IsDelWord =false;
         private int maxWidth = 120;
@@ -253,12 +253,12 @@ namespace keygraph
         {
             if (isDragging)
             {
-                int doukiX;
-                int dx = this.Top + (e.Y - oldY);
-                doukiX = this.Left + (e.X - oldX);
+                int newLeft;
+                int newTop = this.Top + (e.Y - oldY);
+                newLeft = this.Left + (e.X - oldX);
                 // Border on the parent bounds the new top-left, so the graph control (the parent of
                 // the panel the node sits on) must be a MixKeyGraphControl2.
-                Point p=((MixKeyGraphControl2)this.Parent.Parent).Border(doukiX, dx);
+                Point p=((MixKeyGraphControl2)this.Parent.Parent).Border(newLeft, newTop);
                 this.Top = p.Y;
                 this.Left =p.X;
                 // The node's stored position must follow the control before the linked nodes are
@@ -269,10 +269,8 @@ namespace keygraph
                 // Nearer ones shift by the same step as the cursor.
                 if (IsControlKey && this.itemnode.LinkNodeList != null)
                 {
-                    ItemNode child;
-                    foreach (ItemNode tmp in this.itemnode.LinkNodeList)
+                    foreach (ItemNode child in this.itemnode.LinkNodeList)
                     {
-                        child = (ItemNode)tmp;
                         if (Math.Sqrt(Math.Pow(child.X - this.x, 2) + Math.Pow(child.Y - this.y, 2))>80)
                         {
                             child.X = (this.x - child.X) / 4 + child.X;
@@ -280,15 +278,14 @@ namespace keygraph
                         }
                         else
                         {
-                            child.X = child.X + (float)(e.X - oldX);
-                            child.Y = child.Y + (float)(e.Y - oldY);
+                            child.X = child.X + (e.X - oldX);
+                            child.Y = child.Y + (e.Y - oldY);
                         }
                     }
                     // Every ordered pair of distinct linked nodes is pushed apart with 40, so each
                     // pair is handled twice per move.
-                    foreach (ItemNode tmp1 in this.itemnode.LinkNodeList)
+                    foreach (ItemNode child in this.itemnode.LinkNodeList)
                     {
-                        child = (ItemNode)tmp1;
                         foreach (ItemNode tmp2 in this.itemnode.LinkNodeList)
                         {
                             if (child != tmp2)
@@ -304,8 +301,8 @@ namespace keygraph
                 // the cursor.
                 if (IsShiftKey && matchNode !=null)
                 {
-                    matchNode.X = matchNode.X + (float)(e.X - oldX);
-                    matchNode.Y = matchNode.Y + (float)(e.Y - oldY);
+                    matchNode.X = matchNode.X + (e.X - oldX);
+                    matchNode.Y = matchNode.Y + (e.Y - oldY);
                 }
 
                 if (this.Parent != null)
@@ -342,14 +339,13 @@ namespace keygraph
             Graphics g = Graphics.FromImage(localBitmap);
             g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
 
-            Color back = Color.FromArgb(0, 0, 0, 0);
-            g.Clear(back);
+            g.Clear(Color.FromArgb(0, 0, 0, 0));
             if (this.itemnode.ImageData == null)
             {
                 Brush brush;
                 // The dot radius defaults to 4. When the style's radius differs, the control grows
                 // to a diameter plus 2; radius 4 would give 10, matching basicSize.
-                int o = tmpRadius;
+                int radius = defaultRadius;
                 if (itemnode.IsBlackNode)
                 {
                     Color c;
@@ -364,10 +360,10 @@ namespace keygraph
                         c = graphStyle.FrontBlackNodeLinkColor;
                     }
                     brush = new SolidBrush(c);
-                    if (graphStyle.BlackNodeRadius != tmpRadius)
+                    if (graphStyle.BlackNodeRadius != defaultRadius)
                     {
-                        o = graphStyle.BlackNodeRadius;
-                        ChangeSize(o * 2 + 2, o * 2 + 2);
+                        radius = graphStyle.BlackNodeRadius;
+                        ChangeSize(radius * 2 + 2, radius * 2 + 2);
                     }
                 }
                 else
@@ -383,13 +379,13 @@ namespace keygraph
                     }
 
                     brush = new SolidBrush(c);
-                    if (graphStyle.RedNodeRadius != tmpRadius)
+                    if (graphStyle.RedNodeRadius != defaultRadius)
                     {
-                        o = graphStyle.RedNodeRadius;
-                        ChangeSize(o * 2 + 2, o * 2 + 2);
+                        radius = graphStyle.RedNodeRadius;
+                        ChangeSize(radius * 2 + 2, radius * 2 + 2);
                     }
                 }
-                g.FillEllipse(brush, this.Width / 2 - o, this.Height / 2 - o, o * 2, o * 2);
+                g.FillEllipse(brush, this.Width / 2 - radius, this.Height / 2 - radius, radius * 2, radius * 2);
                 brush.Dispose();
             }
             else

@@ -84,8 +84,7 @@ namespace keygraph {
         public ItemNode SearchItemNode(string item) {
             // Unknown words give null rather than an exception.
             if (itemnodetable.ContainsKey(item)) {
-                ItemNode itemnode =  itemnodetable[item];
-                return itemnode;
+                return itemnodetable[item];
             }
             else {
                 return null;
@@ -97,7 +96,7 @@ namespace keygraph {
                 if (i < 0 || i >= itemnodelist.Count) {
                 	throw new IndexOutOfRangeException("Out of Range!");
                 }
-                return itemnodelist[i] as ItemNode;
+                return itemnodelist[i];
             }
           	// Assignments through the indexer are ignored.
           	set {}
@@ -192,16 +191,14 @@ namespace keygraph {
             // Returns how many top nodes to take. It sets no black flags itself.
             int totalcount = 0; // 全登場回数
             SortDesc();
-            foreach(ItemNode iter in  itemnodelist)  {
-                ItemNode node = (ItemNode)iter;
+            foreach(ItemNode node in  itemnodelist)  {
                 totalcount += node.ItemCount; // 全登場回数
 		        
             }
             int count = 0;  // 現在の登場数
             int preitemcount = 0; // 前リンク登場数
             int i = 0; // 黒候補中のindex
-            foreach(ItemNode iter in  itemnodelist) {
-                ItemNode node = (ItemNode)iter;
+            foreach(ItemNode node in  itemnodelist) {
             
             // Stops at the first change in count once the cumulative share is over p, so ties with
             // the last taken node are always included. Counts 5,3,3,1 (total 12) with p=0.5: 5/12
@@ -262,7 +259,7 @@ namespace keygraph {
                   }
                   if (node.Substring(0,1).Equals("-")) {
                       if (itemnodetable.ContainsKey(node.Substring(1))) {
-                          ItemNode itemnode = (ItemNode)(itemnodetable[node.Substring(1)]);
+                          ItemNode itemnode = itemnodetable[node.Substring(1)];
                           itemnode.IsBlackNode = false;
                           // Contains checks keep blacknodelist free of duplicates.
                           if (blacknodelist.Contains(itemnode)) {
@@ -273,7 +270,7 @@ namespace keygraph {
                   }
                   else {
                       if (itemnodetable.ContainsKey(node)) {
-                          ItemNode itemnode = (ItemNode)(itemnodetable[node]);
+                          ItemNode itemnode = itemnodetable[node];
                           itemnode.IsBlackNode = true;
                           if (!blacknodelist.Contains(itemnode)) {
                           	blacknodelist.Add(itemnode);
@@ -299,8 +296,8 @@ namespace keygraph {
                 
             }
             try {
-                ItemNode node1 = (ItemNode)itemnodelist[i-1];
-                ItemNode node2 = (ItemNode)itemnodelist[i];
+                ItemNode node1 = itemnodelist[i-1];
+                ItemNode node2 = itemnodelist[i];
                 if (node1.CompareTo(node2) == 0) {
                     // Recursion steps back one level for each tied node, so a long run of ties
                     // gives deep recursion.

@@ -166,7 +166,7 @@ namespace keygraph
 			itemlinks.ChangeBlackLinks(blacklinknum);
 
 			// 単独リンク判定
-			SingleLinkSeachForLink();
+			SingleLinkSearchForLink();
 
 			// クラスター探索
 			SearchCluster();
@@ -339,9 +339,9 @@ namespace keygraph
 			int i;
 			for (i=0; i < valuelist.Count;i++)
 			{
-				int a = itemnodes.CountRedNode(valuelist[i]);
-				numlist.Add(a);
-				if (a > rednodenum)
+				int redNodeCount = itemnodes.CountRedNode(valuelist[i]);
+				numlist.Add(redNodeCount);
+				if (redNodeCount > rednodenum)
 				{
 					exist = true;
 					break;
@@ -409,14 +409,14 @@ namespace keygraph
 				// AddBlackLink call per basket.
 				for (int m = 0; m < lstNodes.Count-1; m++)
 				{
-					ItemNode n1 = (ItemNode)lstNodes[m];
+					ItemNode n1 = lstNodes[m];
 					// 強制黒ノードリストにあるかどうか
 					if (!n1.IsBlackNode)
 						continue;
 
 					for (int k = m + 1; k < lstNodes.Count; k++)
 					{
-						ItemNode n2 = (ItemNode)lstNodes[k];
+						ItemNode n2 = lstNodes[k];
 						// 強制黒ノードリストにあるかどうか
 						if (!n2.IsBlackNode)
 							continue;
@@ -455,7 +455,7 @@ namespace keygraph
 			{
 				for (int m = 0; m < lstNodes.Count; m++)
 				{
-					ItemNode n1 = (ItemNode)lstNodes[m];
+					ItemNode n1 = lstNodes[m];
 					if (!n1.IsBlackNode)
 						continue;
 
@@ -463,7 +463,7 @@ namespace keygraph
 					// 各バスケットには、黒以外のノードは格納されていないので、すべて黒ノード同士
 					for (int k = 0; k < lstNodes.Count; k++)
 					{
-						ItemNode n2 = (ItemNode)lstNodes[k];
+						ItemNode n2 = lstNodes[k];
 						// 共起関係にあるノードをリストとして格納
 						n1.AddLinkWord(n2.Name);
 					}
@@ -480,11 +480,11 @@ namespace keygraph
 			// リンクマッチ計算
 			for (int m = 0; m < itemnodes.BlackNodeList.Count-1; m++)
 			{
-				ItemNode n1 = (ItemNode)itemnodes.BlackNodeList[m];
+				ItemNode n1 = itemnodes.BlackNodeList[m];
 
 				for (int k = m + 1; k < itemnodes.BlackNodeList.Count; k++)
 				{
-					ItemNode n2 = (ItemNode)itemnodes.BlackNodeList[k];
+					ItemNode n2 = itemnodes.BlackNodeList[k];
 
 					// マッチ数を計算
 					int matchCount = ArrayListLib.MatchCount<string>(n1.LinkWordList, n2.LinkWordList);
@@ -521,7 +521,7 @@ namespace keygraph
 		/// <summary>
 		/// ブラックリンクの単独リンク探索（ノードからリンクへの伝播あり）
 		/// </summary>
-		private void SingleLinkSeachForLink()
+		private void SingleLinkSearchForLink()
 		{
 			foreach (ItemLink link in Links.BlackLinkList)
 			{
@@ -529,7 +529,7 @@ namespace keygraph
 				{
 					// Depth-first search from one end of the link over black neighbours. If the
 					// other end is reached, the link is marked as not single.
-					Stack<ItemNode> processingItmes = new Stack<ItemNode>(Links.BlackLinkList.Count);
+					Stack<ItemNode> processingItems = new Stack<ItemNode>(Links.BlackLinkList.Count);
 					List<ItemNode> passItems = new List<ItemNode>();
 
 					ItemNode target;
@@ -548,13 +548,13 @@ namespace keygraph
 					}
 
 					int find = 0;
-					processingItmes.Push(target);
+					processingItems.Push(target);
 					// Assume single until a path is found, so the flag stays true when the stack
 					// runs out.
 					link.IsSingleLink = true;
-					while (processingItmes.Count > 0)
+					while (processingItems.Count > 0)
 					{
-						target = (ItemNode)processingItmes.Pop();
+						target = processingItems.Pop();
 						// ターゲットがcheckItemだったとき
 						if (target.Equals(checkItem))
 						{
@@ -572,9 +572,9 @@ namespace keygraph
 						{
 							// Checking both the visited list and the stack keeps each node from
 							// being pushed twice and prevents endless loops on cycles.
-							if (!passItems.Contains(node) && !processingItmes.Contains(node))
+							if (!passItems.Contains(node) && !processingItems.Contains(node))
 							{
-								processingItmes.Push(node);
+								processingItems.Push(node);
 							}
 						}
 					}
@@ -606,7 +606,7 @@ namespace keygraph
 				processingNodes.Push(node);
 				while (processingNodes.Count > 0)
 				{
-					node = (ItemNode)processingNodes.Pop();
+					node = processingNodes.Pop();
 					clusterNodeList.Add(node);
 					passNodeList.Add(node);
 					foreach (ItemNode linkNode in node.BlackItems)
@@ -623,9 +623,8 @@ namespace keygraph
 				clusterlist.Add(cluster);
 			}
 
-			foreach(ItemNode node1 in itemnodes.BlackNodeList)
+			foreach(ItemNode node in itemnodes.BlackNodeList)
 			{
-				ItemNode node = node1;
 				if (!passNodeList.Contains(node))
 				{
 					ItemCluster cluster = new ItemCluster(node);
@@ -655,7 +654,7 @@ namespace keygraph
 				preMergeClusterList.Clear();
 				for (int i = 0; i < lstNodes.Count; i++)
 				{
-					ItemNode node = (ItemNode)lstNodes[i];
+					ItemNode node = lstNodes[i];
 					if (node.Cluster != null)
 					{
 						if (!preMergeClusterList.Contains(node.Cluster))
@@ -672,7 +671,7 @@ namespace keygraph
 					// クラスターに含まれるノードをクラスターに追加
 					for (int i = 0; i < lstNodes.Count; i++)
 					{
-						ItemNode node = (ItemNode)lstNodes[i];
+						ItemNode node = lstNodes[i];
 						// Every word in the basket that reaches cutCount is tied to each cluster
 						// present, including the cluster's own words. A cutCount of 0 admits all
 						// words.
@@ -711,21 +710,19 @@ namespace keygraph
 		/// </summary>
 		private void CreateRedLink()
 		{
-			List<ItemNode> forcetRedNodesWithSpecificName = new List<ItemNode>();
-			foreach (ItemNode node1 in Nodes.RedNodeList)
+			List<ItemNode> hiddenRedNodes = new List<ItemNode>();
+			foreach (ItemNode node in Nodes.RedNodeList)
 			{
-				ItemNode node = node1;
 				// Hidden red nodes are held back and handled after the single-link clusters are
 				// joined, so they only bridge pairs of clusters that are not linked yet.
 				if (node.IsHiddenRedNode)
 				{
-					forcetRedNodesWithSpecificName.Add(node);
+					hiddenRedNodes.Add(node);
 				}
 				else
 				{
-					foreach (ItemCluster cluster1 in node.LinkCluster.Keys)
+					foreach (ItemCluster cluster in node.LinkCluster.Keys)
 					{
-						ItemCluster cluster = cluster1;
 						// A red node is not linked back into its own cluster.
 						if (cluster.NodeList.Contains(node))
 							continue;
@@ -755,12 +752,10 @@ namespace keygraph
 				}
 			}
 
-			foreach (ItemNode node1 in forcetRedNodesWithSpecificName)
+			foreach (ItemNode node in hiddenRedNodes)
 			{
-				ItemNode node = node1;
-				foreach (ItemCluster cluster1 in node.LinkCluster.Keys)
+				foreach (ItemCluster cluster in node.LinkCluster.Keys)
 				{
-					ItemCluster cluster = cluster1;
 					if (cluster.NodeList.Contains(node))
 						continue;
 
@@ -831,7 +826,7 @@ namespace keygraph
 						{
 							if (filterTable.ContainsKey(str.Length))
 							{
-								((List<string>) filterTable[str.Length]).Add(str);
+								filterTable[str.Length].Add(str);
 							}
 							else
 							{
@@ -844,7 +839,7 @@ namespace keygraph
 						{
 							if (skipFilterTable.ContainsKey(str.Length-1))
 							{
-								((List<string>) skipFilterTable[str.Length-1]).Add(str.Substring(1));
+								skipFilterTable[str.Length-1].Add(str.Substring(1));
 							}
 							else
 							{
@@ -871,7 +866,7 @@ namespace keygraph
 				{
 					if (skipFilterTable.ContainsKey(str.Length))
 					{
-						if (((List<string>)skipFilterTable[str.Length]).Contains(str))
+						if (skipFilterTable[str.Length].Contains(str))
 							return false;
 					}
 				}
@@ -883,7 +878,7 @@ namespace keygraph
 				{
 					if (filterTable.ContainsKey(str.Length))
 					{
-						if (((List<string>)filterTable[str.Length]).Contains(str))
+						if (filterTable[str.Length].Contains(str))
 							return true;
 					}
 				}
@@ -902,25 +897,25 @@ namespace keygraph
 		/// </summary>
 		private List<ItemNode> repeat_del(string[] data)
 		{
-			List<string> list1 = new List<string>();
+			List<string> words = new List<string>();
 			List<string> result = new List<string>();
 			for (int i=0; i<data.Length; i++)
 			{
 				if(!wordManage.IsDelWord(data[i]))
 				{
-					list1.Add(data[i]);
+					words.Add(data[i]);
 				}
 			}
 			// After sorting, equal words are next to each other, so comparing with the previous
 			// word is enough to drop duplicates. Example: b,a,b becomes a,b.
-			list1.Sort();
+			words.Sort();
 			string prv = "";
-			for(int i=0;i<list1.Count;i++)
+			for(int i=0;i<words.Count;i++)
 			{
-				if(list1[i].ToString().CompareTo(prv)!=0)
+				if(words[i].CompareTo(prv)!=0)
 				{
-					result.Add(list1[i]);
-					prv = list1[i].ToString();
+					result.Add(words[i]);
+					prv = words[i];
 				}
 			}
 			// 空データの除去
@@ -993,8 +988,8 @@ namespace keygraph
 				MyLib.File.FileReadLine fr = new MyLib.File.FileReadLine(filename);
 				while (fr.ExistNextLine())
 				{
-					string line0 = fr.ReadLine();
-					string[] tmparr = line0.Replace("\r\n","").Split(",".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+					string line = fr.ReadLine();
+					string[] tmparr = line.Replace("\r\n","").Split(",".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
 					if (useFilter && CheckFilter(tmparr) == false)
 					{
 						continue;
@@ -1053,39 +1048,39 @@ namespace keygraph
 						continue;
 
 					node.IsRedNode = true;
-					List<ItemRedLink> rlinklist1 = new List<ItemRedLink>(node.RedLinkCollection);
-					List<ItemRedLink> rlinkkList2 = new List<ItemRedLink>();
+					List<ItemRedLink> sortedRedLinks = new List<ItemRedLink>(node.RedLinkCollection);
+					List<ItemRedLink> selectedRedLinks = new List<ItemRedLink>();
 
-					if (rlinklist1.Count > 0)
+					if (sortedRedLinks.Count > 0)
 					{
 						// Sorted descending, so the strongest red link comes first.
-						rlinklist1.Sort();
-						rlinklist1.Reverse();
+						sortedRedLinks.Sort();
+						sortedRedLinks.Reverse();
 
 						// コンパレータ用に使われているので、消さないこと
-						float preValue = rlinklist1[0].SortKey;
+						float preValue = sortedRedLinks[0].SortKey;
 						
-						foreach (ItemRedLink rlink1 in rlinklist1)
+						foreach (ItemRedLink rlink1 in sortedRedLinks)
 						{
 							if (preValue == rlink1.SortKey)
-								rlinkkList2.Add(rlink1);
+								selectedRedLinks.Add(rlink1);
 							else
 							{
 								// 通常の赤ノード（リンク）選定手法
 								if (rlink1.SortKey >= this.minRedLinkIndex)
 								{
 									// リンクマッチングで、選択された赤ノード候補だけをつなげる
-									if (rlinkkList2.Count > this.maxLinkCount)
+									if (selectedRedLinks.Count > this.maxLinkCount)
 										continue;
 
-									rlinkkList2.Add(rlink1);
+									selectedRedLinks.Add(rlink1);
 
 									preValue = rlink1.SortKey;
 								}
 								//　必ず２つのリンクが見つかるまで探査
-								else if (rlinkkList2.Count < 2)
+								else if (selectedRedLinks.Count < 2)
 								{
-									rlinkkList2.Add(rlink1);
+									selectedRedLinks.Add(rlink1);
 									preValue = rlink1.SortKey;
 								}
 								else
@@ -1095,12 +1090,12 @@ namespace keygraph
 					}
 
 					// リンクマッチングで、選択された赤ノード候補だけをつなげる
-					for (int j = 0; j < rlinkkList2.Count - 1; j++)
+					for (int j = 0; j < selectedRedLinks.Count - 1; j++)
 					{
-						for (int k = j + 1; k < rlinkkList2.Count; k++)
+						for (int k = j + 1; k < selectedRedLinks.Count; k++)
 						{
-							ItemRedLink rlink1 = (ItemRedLink)rlinkkList2[j];
-							ItemRedLink rlink2 = (ItemRedLink)rlinkkList2[k];
+							ItemRedLink rlink1 = selectedRedLinks[j];
+							ItemRedLink rlink2 = selectedRedLinks[k];
 
 							List<ItemNode> tmplist = new List<ItemNode>();
 

@@ -104,21 +104,21 @@ namespace keygraph
         {
             Brush blackBrush = new SolidBrush(graphStyle.BackBlackNodeLinkColor);
             Brush redBrush = new SolidBrush(graphStyle.BackRedNodeLinkColor);
-            int node_paint;
+            int radius;
             foreach (ItemNode node in kga.Nodes.BlackNodeList)
             {
                 // Radius 4 gives an 8x8 ellipse centred on the node.
-                node_paint = 4;
-                g.FillEllipse(blackBrush, node.X - node_paint, node.Y - node_paint,
-                    node_paint * 2, node_paint * 2);
+                radius = 4;
+                g.FillEllipse(blackBrush, node.X - radius, node.Y - radius,
+                    radius * 2, radius * 2);
             }
             foreach (ItemNode node in kga.Nodes.RedNodeList)
             {
                 // A node in both lists is drawn once, in the black colour.
                 if (!node.IsBlackNode)
                 {
-                    node_paint = 4;
-                    g.FillEllipse(redBrush, node.X - node_paint, node.Y - node_paint, node_paint * 2, node_paint * 2);
+                    radius = 4;
+                    g.FillEllipse(redBrush, node.X - radius, node.Y - radius, radius * 2, radius * 2);
                 }
             }
             blackBrush.Dispose();
@@ -140,10 +140,8 @@ namespace keygraph
             singleLinkPen.DashOffset = 10;
             redLinkPen.DashStyle = System.Drawing.Drawing2D.DashStyle.Dot;
             redLinkPen.DashOffset = 10;
-            ItemLink link;
-            foreach (ItemLink tmp in this.kga.Links.BlackLinkList)
+            foreach (ItemLink link in this.kga.Links.BlackLinkList)
             {
-                link = tmp;
                 // Links from kga are drawn at kga's node positions, so edits made through
                 // KeyGraphDrawData appear here only after UpDate.
                 if (link.IsSingleLink)
@@ -155,9 +153,8 @@ namespace keygraph
                     g.DrawLine(blackLinkPen, link.Item1.X, link.Item1.Y, link.Item2.X, link.Item2.Y);
                 }
             }
-            foreach (ItemLink tmp in this.kga.Links.RedLinkList)
+            foreach (ItemLink link in this.kga.Links.RedLinkList)
             {
-                link = tmp;
                 g.DrawLine(redLinkPen, link.Item1.X, link.Item1.Y, link.Item2.X, link.Item2.Y);
             }
             blackLinkPen.Dispose();

@@ -66,11 +66,10 @@ namespace keygraph
             }
 
 
-            ItemLink link, tmplink;
+            ItemLink tmplink;
             ItemNode item1Node, item2Node;
-            foreach (ItemLink tmp2 in kga.Links.BlackLinkList)
+            foreach (ItemLink link in kga.Links.BlackLinkList)
             {
-                link = tmp2;
                 item1Node = pairNodeDictionary[link.Item1];
                 item2Node = pairNodeDictionary[link.Item2];
                 // Links are rebuilt on the copied nodes so that moving a copy moves the ends of
@@ -81,9 +80,8 @@ namespace keygraph
                 tmplink.IsSingleLink = link.IsSingleLink;
                 this.blackLinkList.Add(tmplink);
             }
-            foreach (ItemLink tmp3 in kga.Links.RedLinkList)
+            foreach (ItemLink link in kga.Links.RedLinkList)
             {
-                link = tmp3;
                 item1Node = pairNodeDictionary[link.Item1];
                 item2Node = pairNodeDictionary[link.Item2];
                 tmplink = new ItemLink(item1Node, item2Node);

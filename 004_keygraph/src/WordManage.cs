@@ -288,9 +288,8 @@ namespace keygraph
 
 
 			//Buffer除去ワード除去
-			foreach (string item in split)
+			foreach (string word in split)
 			{
-				string word = item;
 				if (!delwordlist.Contains(word))
 				{
 					tlist.Add(word);
@@ -298,9 +297,8 @@ namespace keygraph
 			}
 
 			StringBuilder buff = new StringBuilder();
-			foreach (string item in tlist)
+			foreach (string word in tlist)
 			{
-				string word = item;
 				buff.Append(word);
 				buff.Append(",");
 			}
@@ -371,8 +369,7 @@ namespace keygraph
 				}
 			}
 
-			List<string> lis = this.DeleteWordList;
-			return lis.Contains(str);
+			return this.DeleteWordList.Contains(str);
 		}
 	}
 }

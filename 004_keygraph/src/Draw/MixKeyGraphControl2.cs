@@ -289,7 +289,7 @@ namespace keygraph.Draw
 
 		}
 
-        private void ConterlsDispose()
+        private void ControlsDispose()
         {
             foreach (ItemNodeControl item in panel1.Controls)
             {
@@ -452,8 +452,8 @@ namespace keygraph.Draw
 
 		private void itemnode_paint(Graphics g)
 		{
-			Brush trushB = new SolidBrush(this.graphStyle.FrontBlackNodeLinkColor);
-			Brush trushR = new SolidBrush(this.graphStyle.FrontRedNodeLinkColor);
+			Brush brushB = new SolidBrush(this.graphStyle.FrontBlackNodeLinkColor);
+			Brush brushR = new SolidBrush(this.graphStyle.FrontRedNodeLinkColor);
             int max_cnt = this.kga.Nodes.GetMaxCount();
             int min_cnt = this.kga.Nodes.GetMinCount();
 			foreach(ItemNode node in kga.Nodes.BlackNodeList)
@@ -461,7 +461,7 @@ namespace keygraph.Draw
 				int r = this.graphStyle.BlackNodeRadius;
                 if (!this.potensharu)
                 {
-                    g.FillEllipse(trushB, node.X - r, node.Y - r, r * 2, r * 2);
+                    g.FillEllipse(brushB, node.X - r, node.Y - r, r * 2, r * 2);
                 }
                 else
                 {
@@ -475,9 +475,9 @@ namespace keygraph.Draw
                     // fade rather than vanish.
                     int alpha = number > 0 ? (int)Math.Floor((number - val) / number * 70.0 + 30.0) : 100;
                     r = 15;
-                    trushB.Dispose();
-                    trushB = new SolidBrush(Color.FromArgb(alpha, Color.Black));
-                    g.FillEllipse(trushB, node.X - r, node.Y - r, r * 2, r * 2);
+                    brushB.Dispose();
+                    brushB = new SolidBrush(Color.FromArgb(alpha, Color.Black));
+                    g.FillEllipse(brushB, node.X - r, node.Y - r, r * 2, r * 2);
                 }
 			}
 			foreach(ItemNode node in kga.Nodes.RedNodeList)
@@ -485,16 +485,16 @@ namespace keygraph.Draw
 				if(!node.IsBlackNode)
 				{
 					int r = this.graphStyle.RedNodeRadius;
-					g.FillEllipse(trushR,node.X-r,node.Y-r,r*2,r*2);
+					g.FillEllipse(brushR,node.X-r,node.Y-r,r*2,r*2);
 				}
 			}
-			trushB.Dispose();
-			trushR.Dispose();
+			brushB.Dispose();
+			brushR.Dispose();
 		}
 
 		private void itemname_paint(Graphics g)
 		{
-			Brush trush = new SolidBrush(this.graphStyle.LabelFontColor);
+			Brush brush = new SolidBrush(this.graphStyle.LabelFontColor);
 			foreach(ItemNode node in kga.Nodes.BlackRedNodeList)
 			{
 				string s = node.Name;
@@ -513,13 +513,13 @@ namespace keygraph.Draw
 				}
 				g.FillRectangle(Brushes.White,x,y,size.Width,size.Height);
 				g.DrawString(s,
-					this.graphStyle.LabelFont,trush,
+					this.graphStyle.LabelFont,brush,
 					x,
 					y
 					);
 
 			}
-			trush.Dispose();
+			brush.Dispose();
 		}
 
 		private void linkdraw_paint(Graphics g)
@@ -541,9 +541,8 @@ namespace keygraph.Draw
 			penBgray.DashOffset = 20;
 			penR.DashStyle = DashStyle.Dot;
 			penR.DashOffset = 20;
-			foreach(ItemLink tmpL in kga.Links.BlackLinkList)
+			foreach(ItemLink lnk in kga.Links.BlackLinkList)
 			{
-				ItemLink lnk = (ItemLink)tmpL;
 				
 				if(lnk.IsSingleLink)
 				{
@@ -552,9 +551,8 @@ namespace keygraph.Draw
 					g.DrawLine(penB,lnk.Item1.X,lnk.Item1.Y,lnk.Item2.X,lnk.Item2.Y);
 				}				
 			}
-			foreach(ItemLink tmpL in kga.Links.RedLinkList)
+			foreach(ItemLink lnk in kga.Links.RedLinkList)
 			{
-				ItemLink lnk = (ItemLink)tmpL;
 				g.DrawLine(penR,lnk.Item1.X,lnk.Item1.Y,lnk.Item2.X,lnk.Item2.Y);
 
 			}
@@ -569,7 +567,7 @@ namespace keygraph.Draw
 			Pen pen = new Pen(Color.LightPink,1.8f);
 			pen.DashStyle = DashStyle.Dot;
 			pen.DashOffset = 20;
-			Brush trush = new SolidBrush(Color.LightPink);
+			Brush brush = new SolidBrush(Color.LightPink);
 
 			foreach(ItemLink tmpL in proposeRedLinkList)
 			{
@@ -578,20 +576,20 @@ namespace keygraph.Draw
 			foreach(ItemNode node in proposeRedNodeList)
 			{
 				int r = this.graphStyle.RedNodeRadius;
-				g.FillEllipse(trush,node.X-r,node.Y-r,r*2,r*2);
+				g.FillEllipse(brush,node.X-r,node.Y-r,r*2,r*2);
 				SizeF size=g.MeasureString(node.Name,this.graphStyle.LabelFont);
 				float x =node.X-size.Width/2;
 				float y =node.Y+r+1;
 				g.FillRectangle(Brushes.White,x,y,size.Width,size.Height);
 				g.DrawString(node.Name,
-					this.graphStyle.LabelFont,trush,
+					this.graphStyle.LabelFont,brush,
 					x,
 					y
 					);
 
 			}
 			pen.Dispose();
-			trush.Dispose();
+			brush.Dispose();
 		}
 
 		public List<Point> HintNodeList
@@ -601,13 +599,13 @@ namespace keygraph.Draw
 		}
 		private void hintPointPaint(Graphics g)
 		{
-			Brush trushR = new SolidBrush(Color.LightPink);
+			Brush brushR = new SolidBrush(Color.LightPink);
 			foreach(Point point in hintNodeList)
 			{
 				int r = graphStyle.RedNodeRadius;
-				g.FillEllipse(trushR,point.X-r,point.Y-r,r*2,r*2);
+				g.FillEllipse(brushR,point.X-r,point.Y-r,r*2,r*2);
 			}
-			trushR.Dispose();
+			brushR.Dispose();
 		}
 
         private void hiddenLinkDrawPaint(Graphics g)
@@ -633,15 +631,13 @@ namespace keygraph.Draw
 				{
 					MatchAttractive();
 				}
-				foreach(ItemLink tmpL in kga.Links.RedLinkList)
+				foreach(ItemLink lnk in kga.Links.RedLinkList)
 				{
-					ItemLink lnk=(ItemLink)tmpL;
 
 					Spring.Attractive(lnk.Item1,lnk.Item2,RedLinkAttractivePower);
 				}
-				foreach(ItemLink tmpL in kga.Links.BlackLinkList)
+				foreach(ItemLink lnk in kga.Links.BlackLinkList)
 				{
-					ItemLink lnk=(ItemLink)tmpL;
 
 					if(lnk.IsSingleLink)
 					{
@@ -878,18 +874,16 @@ namespace keygraph.Draw
 		private void CenterConvert(float keisu)
 		{
 			PointF centerPoint =new PointF(this.panel1.Width/2,this.panel1.Height/2);
-			// Despite its name, this is the current centre of mass of all nodes, not a ratio.
-			PointF bairitsu = GetCenterPoint();
-			SizeF sa = new SizeF(centerPoint)-new SizeF(bairitsu);
+			PointF centerOfMass = GetCenterPoint();
 
             foreach (ItemNode node in kgdd.BlackRedNodeList)
 			{
                 // Each node is moved so the centre of mass lands on the panel centre, then pushed
                 // outward along its angle from that centre by keisu pixels; keisu 0 is a pure
                 // translation.
-                double yori = Math.Atan2(node.Y-bairitsu.Y, node.X - bairitsu.X);
-                node.X = node.X - bairitsu.X + centerPoint.X + (float)Math.Cos(yori)*keisu;
-                node.Y = node.Y - bairitsu.Y + centerPoint.Y + (float)Math.Sin(yori) * keisu;
+                double yori = Math.Atan2(node.Y-centerOfMass.Y, node.X - centerOfMass.X);
+                node.X = node.X - centerOfMass.X + centerPoint.X + (float)Math.Cos(yori)*keisu;
+                node.Y = node.Y - centerOfMass.Y + centerPoint.Y + (float)Math.Sin(yori) * keisu;
 
 			}
 		}
@@ -930,32 +924,31 @@ namespace keygraph.Draw
 		}
 		private List<MatchNodes> GetMatchList()
 		{
-			ArrayList cArray = new ArrayList();
+			ArrayList names = new ArrayList();
 			if(kga_pre==null || kga==null)
 			{
-				List<MatchNodes> resultArray = new List<MatchNodes>();
-				return resultArray;
+				return new List<MatchNodes>();
 			}else{
 				foreach(ItemNode node in kga_pre.Nodes.BlackNodeList)
 				{
-					cArray.Add(node.Name);
+					names.Add(node.Name);
 				}
 				foreach(ItemNode node in kga.Nodes.BlackNodeList)
 				{
-					cArray.Add(node.Name);
+					names.Add(node.Name);
 				}
-				cArray.Sort();
+				names.Sort();
 				List<MatchNodes> resultArray = new List<MatchNodes>();
-				string str = cArray[0].ToString();
+				string str = names[0].ToString();
 				// The sorted list holds the current and earlier black node names together, so a
 				// name present in both graphs appears as two adjacent entries; each equal
-				// neighbour pair yields one match. An empty list here makes cArray[0] throw, so
+				// neighbour pair yields one match. An empty list here makes names[0] throw, so
 				// this branch expects at least one black node between the two graphs.
-				for(int i=1;i<cArray.Count;i++)
+				for(int i=1;i<names.Count;i++)
 				{
 					// When names differ, str moves on to the new name; a name repeated three times
 					// would give two matches for the same name.
-					if(str.CompareTo(cArray[i].ToString())==0)
+					if(str.CompareTo(names[i].ToString())==0)
 					{
 						MatchNodes matchnode;
 						matchnode = new MatchNodes();
@@ -963,7 +956,7 @@ namespace keygraph.Draw
 						matchnode.itemnode = kga.Nodes.SearchItemNode(str);
 						resultArray.Add(matchnode);
 					}else{
-						str =cArray[i].ToString();
+						str =names[i].ToString();
 					}
 				}
 				
@@ -1087,9 +1080,8 @@ namespace keygraph.Draw
 			DrawSVG draw = new DrawSVG(filename);
 			//リンク
 			/**ブラックリンク**/
-			foreach(ItemLink tmpL in kga.Links.BlackLinkList)
+			foreach(ItemLink lnk in kga.Links.BlackLinkList)
 			{
-				ItemLink lnk = (ItemLink)tmpL;
 				if(lnk.IsSingleLink)
 				{
 					draw.DrawLine((int)lnk.Item1.X,(int)lnk.Item1.Y,(int)lnk.Item2.X,(int)lnk.Item2.Y,"black","black","stroke-dasharray:3,5;stroke-width:0.75;");
@@ -1099,35 +1091,34 @@ namespace keygraph.Draw
 				}
 			}
 			/**赤リンク**/
-			foreach(ItemLink tmpL in kga.Links.RedLinkList)
+			foreach(ItemLink lnk in kga.Links.RedLinkList)
 			{
-				ItemLink lnk = (ItemLink)tmpL;
 				draw.DrawLine((int)lnk.Item1.X,(int)lnk.Item1.Y,(int)lnk.Item2.X,(int)lnk.Item2.Y,"red","red","stroke-dasharray:3,5;stroke-width:0.75;");
 
 			}
-			ArrayList cArray = new ArrayList();
+			ArrayList drawnNodes = new ArrayList();
 			/**黒ノード**/
 			foreach(ItemNode node in kga.Nodes.BlackNodeList)
 			{
-				// cArray keeps each node from being written twice when it appears in more than one
-				// list.
-				if(!cArray.Contains(node))
+				// drawnNodes keeps each node from being written twice when it appears in more than
+				// one list.
+				if(!drawnNodes.Contains(node))
 				{
 					draw.DrawCircle((int)node.X,(int)node.Y,5,"black","black","");
 					draw.DrawText((int)node.X,(int)node.Y+20,node.Name,"","black","text-anchor:middle;font-size:12;font-family:MS-Mincho;");
-					cArray.Add(node);
+					drawnNodes.Add(node);
 				}
 			}
 			/**赤ノード**/
 			foreach(ItemNode node in kga.Nodes.RedNodeList)
 			{
-				if(!cArray.Contains(node))
+				if(!drawnNodes.Contains(node))
 				{
 					if(!node.IsBlackNode)
 					{
 						draw.DrawCircle((int)node.X,(int)node.Y,5,"red","red","");
 						draw.DrawText((int)node.X,(int)node.Y+20,node.Name,"","black","text-anchor:middle;font-size:12;font-family:MS-Mincho;");
-						cArray.Add(node);
+						drawnNodes.Add(node);
 					}
 				}
 			}
@@ -1309,9 +1300,8 @@ namespace keygraph.Draw
 				this.proposeRedNodeList.Remove(node);
 				// A copy is iterated because links are removed from the live list inside the loop.
 				List<ItemLink> tmpList =new List<ItemLink>(this.proposeRedLinkList.AsReadOnly());
-				foreach(ItemLink tmpL in tmpList)
+				foreach(ItemLink link in tmpList)
 				{
-					ItemLink link = (ItemLink)tmpL;
 					// Only links whose first end is this node are withdrawn, matching how the
 					// proposal branch builds them with the node as Item1.
 					if(link.Item1==node)

@@ -162,7 +162,7 @@ namespace KeyGraph.NodeImage
             }
 
             // Relative file names in the list are resolved against the list file's own folder.
-            string fullname = Path.GetDirectoryName(filename);
+            string folder = Path.GetDirectoryName(filename);
 
             //ファイルを開く
             System.IO.StreamReader sr =
@@ -181,7 +181,7 @@ namespace KeyGraph.NodeImage
                 // second are ignored.
                 if (ss.Length > 1)
                 {
-                    this.AddImageSet(ss[0], ss[1], fullname);
+                    this.AddImageSet(ss[0], ss[1], folder);
                 }
             }
 
@@ -237,8 +237,7 @@ namespace KeyGraph.NodeImage
                 fname = filename;
             }
 
-            ImageData imageD = new ImageData(item, path, fname);
-            return imageD;
+            return new ImageData(item, path, fname);
         }
 
         private bool ImageDataCheck(ImageData imageD)
@@ -319,9 +318,9 @@ namespace KeyGraph.NodeImage
                     {
                         // The item name is the path relative to the scanned folder, for example
                         // "sub\a.png" ("sub/a.png" on Linux). Two files in different folders therefore do not collide.
-                        string fullFilename = fi.FullName.Replace(
+                        string itemName = fi.FullName.Replace(
                             basePath + Path.DirectorySeparatorChar, "");
-                        this.AddImageSet(fullFilename, fi.FullName, fi.DirectoryName);
+                        this.AddImageSet(itemName, fi.FullName, fi.DirectoryName);
                     }
                 }
 

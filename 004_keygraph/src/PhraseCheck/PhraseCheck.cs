@@ -224,9 +224,9 @@ namespace keygraph.PhraseCheck
 		/// </summary>
 		public String OpenDictonary(String filename, string dic)
 		{
-			String link = MyLib.IO.TextFileRead(filename);
+			String text = MyLib.IO.TextFileRead(filename);
 
-			String[] readdics = link.Replace("\r", "").Split('\n');
+			String[] readdics = text.Replace("\r", "").Split('\n');
 			String str = dic.Replace("\r", "");
 			String[] dics = str.Split('\n');
 			List<string> diclist = new List<string>(dics);
@@ -392,7 +392,7 @@ namespace keygraph.PhraseCheck
 			String[] datarow;
 			ArrayList newdatalist;
 			Word word;
-			String filename2;
+			String outputFilename;
 			try
 			{
 				sr = new StreamReader(filename, Encoding.GetEncoding("Shift_JIS"));
@@ -419,8 +419,8 @@ namespace keygraph.PhraseCheck
 				if (sr != null) 
 					sr.Close();
 			}
-			filename2 = MyLib.IO.FileNameAddHeaderFooter(filename, header, footer);
-			MyLib.IO.TextFileWrite(filename2, newdatatext.ToString());
+			outputFilename = MyLib.IO.FileNameAddHeaderFooter(filename, header, footer);
+			MyLib.IO.TextFileWrite(outputFilename, newdatatext.ToString());
 		}
 
 		public void InportPhrase(String dic)
@@ -428,11 +428,9 @@ namespace keygraph.PhraseCheck
 			String text = dic.Replace("\r", "");
 			String[] datarow = text.Split('\n');
 			
-			string str;
 			foreach (String row in datarow)
 			{
-				str = row;
-				String[] value = str.Split('-');
+				String[] value = row.Split('-');
 				if (value.Length > 1) {
 					for (int i = 0; i < value.Length - 1; i++) {
 						// The product is zero when either side is empty, so "a--b" or a trailing

@@ -101,16 +101,13 @@ namespace keygraph.kamisibai
             {
                 AddNode(item);
             }
-            ItemLink link;
             foreach (ItemLink item in kga.Links.BlackLinkList)	
             {
-                link = item ;
-                AddLink(link);
+                AddLink(item);
             }
             foreach (ItemLink item in kga.Links.RedLinkList)	
             {
-                link = item ;
-                AddLink(link);
+                AddLink(item);
             }
         }
 
@@ -164,20 +161,20 @@ namespace keygraph.kamisibai
             // Links are rebuilt to point at the merged KamisibaiNode for each name, so forces act
             // on the shared node. Both end names must already be in nodeTable, or the indexer
             // throws KeyNotFoundException. That is why AddKGA adds nodes before links.
-            ItemLink itemLink = new ItemLink((ItemNode)nodeTable[link.Item1.Name], (ItemNode)nodeTable[link.Item2.Name]);
+            ItemLink itemLink = new ItemLink(nodeTable[link.Item1.Name], nodeTable[link.Item2.Name]);
             itemLink.IsSingleLink = link.IsSingleLink;
             itemLink.IsRedLink = link.IsRedLink;
             itemLink.IsBlacklink = link.IsBlacklink;
 
             //重複確認
-            bool check=true;
+            bool isNewLink=true;
             foreach (ItemLink linkItem in linkList)
             {
                 // A duplicate is the same two merged nodes in the same order. A link stored as A-B
                 // does not match a later B-A.
                 if (ReferenceEquals(linkItem.Item1, itemLink.Item1) && ReferenceEquals(linkItem.Item2, itemLink.Item2))
                 {
-                    check = false;
+                    isNewLink = false;
                     // When the same pair arrives as both black and red, it ends up black whatever
                     // the order, so black always takes priority over red.
                     if(linkItem.IsBlacklink != itemLink.IsBlacklink )
@@ -190,7 +187,7 @@ namespace keygraph.kamisibai
                 }
             }
 
-            if (check)
+            if (isNewLink)
             {
                 linkList.Add(itemLink);
             }
@@ -255,10 +252,8 @@ namespace keygraph.kamisibai
             {
                 // A factor of 0 only recentres the nodes, with no outward push.
                 CenterConvert(0);
-                ItemNode node;
-                foreach (KamisibaiNode kn in nodeTable.Values)
+                foreach (KamisibaiNode node in nodeTable.Values)
                 {
-                    node = kn ;
                     foreach (ItemNode target in nodeTable.Values)
                     {
                         if (!node.Equals(target))
@@ -267,9 +262,8 @@ namespace keygraph.kamisibai
                         }
                     }
                 }
-                foreach (KamisibaiNode kn in nodeTable.Values)
+                foreach (KamisibaiNode node in nodeTable.Values)
                 {
-                    node = kn ;
                     node.SetPoint();
                 }
                 BorderJudgment();
@@ -322,19 +316,16 @@ namespace keygraph.kamisibai
                 }
             }
             //リセット
-            ItemNode node;
             // The attraction result is applied before repulsion, so repulsion is computed from the
             // already attracted positions.
-            foreach (KamisibaiNode kn in nodeTable.Values)
+            foreach (KamisibaiNode node in nodeTable.Values)
             {
-                node = kn;
                 node.SetPoint();
             }
             //リパルシブ
             
-            foreach (KamisibaiNode kn in nodeTable.Values)
+            foreach (KamisibaiNode node in nodeTable.Values)
             {
-                node = kn;
                 foreach (ItemNode target in nodeTable.Values)
                 {
                     // Each ordered pair is visited, so every pair of nodes is handled twice, once
@@ -346,9 +337,8 @@ namespace keygraph.kamisibai
                 }
             }
             //リセット
-            foreach (KamisibaiNode kn in nodeTable.Values)
+            foreach (KamisibaiNode node in nodeTable.Values)
             {
-                node = kn;
                 node.SetPoint();
             }
             //幅を超えているかどうかのやつ

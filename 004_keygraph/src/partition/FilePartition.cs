@@ -123,7 +123,7 @@ namespace keygraph.partition
 
             partitionList.Clear();
             partitionInfoList.Clear();
-            List<int> prtrow = new List<int>();
+            List<int> prevList = new List<int>();
             int lastnum = 0;
             int parnum = partitionnum;
 
@@ -141,7 +141,7 @@ namespace keygraph.partition
                 // always have a key of at least 1.
                 if (key == lastnum)
                 {//前回と同じキー値だった場合、前回の値をそのまま使う
-                    partitionList.Add(prtrow);
+                    partitionList.Add(prevList);
                     partitionInfoList.Add(k + "-" + parnum + "_" + key+ "(same)");
                     continue;
                 }
@@ -174,7 +174,7 @@ namespace keygraph.partition
                 partitionInfoList.Add(k + "-" + parnum + "_" + key );
 
                 lastnum = key;
-                prtrow = list;
+                prevList = list;
             }
 
             execute = true;
@@ -193,7 +193,7 @@ namespace keygraph.partition
                 string outputfname;
                 // The file name ends in the part label "k-n_key", with "(same)" appended for a
                 // repeated cut.
-                outputfname = outputfolder + "\\" + outputname + partitionInfoList[(int)i].ToString() + ".csv";
+                outputfname = outputfolder + "\\" + outputname + partitionInfoList[i] + ".csv";
 
                 if (!allSave)
                 {
@@ -220,7 +220,7 @@ namespace keygraph.partition
                 }
                 StreamWriter sw = new StreamWriter(outputfname, false, Encoding.GetEncoding("Shift_JIS"));
                 
-                foreach (int num in partitionList[(int)i])
+                foreach (int num in partitionList[i])
                 {
                     // Each stored row number is read back from the input, so the original line is
                     // written rather than the filtered words.
