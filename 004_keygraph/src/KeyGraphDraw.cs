@@ -4,47 +4,47 @@ namespace keygraph
     using System.Drawing;
 
     /// <summary>
-    /// KeyGraph?\?p?lass
+    /// Draws a KeyGraph analysis (the earlier graph behind the current one).
     /// </summary>
     public class KeyGraphDraw
     {
-        private KeyGraphAnalyze kga;   // ?@keygraph
-        private GraphStyle graphStyle; // ?O???t??r?O??Font?A?F???K???
+        private KeyGraphAnalyze kga;   // the analysis drawn
+        private GraphStyle graphStyle; // colours and fonts of the graph
 
         /// <summary>
-        /// ?R???X?g???N?^
+        /// Constructor
         /// </summary>
         public KeyGraphDraw()
         {
         }
         /// <summary>
-        /// ?R???X?g???N?^
+        /// Constructor
         /// </summary>
-        /// <param name="kga">KeyGraphAnalyze?^?I?u?W?F?N?g</param>
+        /// <param name="kga">the analysis to draw</param>
         public KeyGraphDraw(KeyGraphAnalyze kga)
         {
             this.kga = kga;
         }
         /// <summary>
-        /// Graph?Style????????
+        /// Sets the graph style.
         /// </summary>
-        /// <param name="gs">GraphStyle?^?I?u?W?F?N?g</param>
+        /// <param name="gs">the style to draw with</param>
         public void SetGraphStyle(GraphStyle gs)
         {
             this.graphStyle = gs;
         }
         /// <summary>
-        /// KeyGraphAnalyze?I?u?W?F?N?g????????
+        /// Sets the analysis to draw.
         /// </summary>
-        /// <param name="kga">KeyGraphAnalyze?^?I?u?W?F?N?g</param>
+        /// <param name="kga">the analysis to draw</param>
         public void SetKeyGraph(KeyGraphAnalyze kga)
         {
             this.kga = kga;
         }
         /// <summary>
-        /// bitmapGraphics??KeyGraph?W?X?S
+        /// Draws the graph on bitmapGraphics.
         /// </summary>
-        /// <param name="bitmapGraphics">Graph?`???I?u?W?F?N?g???n??</param>
+        /// <param name="bitmapGraphics">the Graphics to draw on</param>
         public void Draw(Graphics bitmapGraphics)
         {
             // With no analysis set nothing is drawn, and the bitmap is not even cleared. A
@@ -63,9 +63,9 @@ namespace keygraph
             }
         }
         /// <summary>
-        /// KeyGraph???ÚSÍ?è
+        /// Draws the node names.
         /// </summary>
-        /// <param name="g">Graph?`???I?u?W?F?N?g</param>
+        /// <param name="g">the Graphics to draw on</param>
         private void itemname_paint(Graphics g)
         {
             Brush blackBrush = new SolidBrush(graphStyle.BackBlackNodeLinkColor);
@@ -97,9 +97,9 @@ namespace keygraph
             redBrush.Dispose();
         }
         /// <summary>
-        /// KeyGraph???m?[h?\?E?Z?àbN?\
+        /// Draws the node dots.
         /// </summary>
-        /// <param name="g">Graph?`???I?u?W?F?N?g</param>
+        /// <param name="g">the Graphics to draw on</param>
         private void itemnode_paint(Graphics g)
         {
             Brush blackBrush = new SolidBrush(graphStyle.BackBlackNodeLinkColor);
@@ -125,10 +125,10 @@ namespace keygraph
             redBrush.Dispose();
         }
         /// <summary>
-        /// Graph???G?b?W?\
+        /// Draws the links.
         /// </summary>
-        /// <param name="g">Graphics?I?u?W?F?N?g</param>
-        /// <param name="bgflag">bitmap??`??flag(true=?ÆåWÆ? false=???Ì?W?X?S???e?`)</param>
+        /// <param name="g">the Graphics to draw on</param>
+        /// <param name="bgflag">not read; every link is drawn the same way</param>
         private void linkdraw_paint(Graphics g, bool bgflag)
         {
             Pen blackLinkPen = new Pen(graphStyle.BackBlackNodeLinkColor, 1.5f);

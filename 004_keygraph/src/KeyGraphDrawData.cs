@@ -4,8 +4,8 @@ namespace keygraph
     using System.Collections.Generic;
 
     /// <summary>
-    /// KeyGraph??Data?lass
-    /// ?@<c>KeyGrapy</c>?lass
+    /// Copies of a KeyGraph analysis's nodes and links for drawing; moves made on the
+    /// copies reach the analysis through UpDate.
     /// </summary>
     internal class KeyGraphDrawData
     {

@@ -3,38 +3,38 @@ using System;
 namespace keygraph.TFIDF
 {
     /// <summary>
-    /// TF-IDF???@???Ìî?{I?Èü?\
+    /// A word with its count and TF-IDF style index.
     /// </summary>
     public class Word : IComparable
     {
         /// <summary>
-        /// Ú¿f?[?^???Ì¼åE
+        /// The word
         /// </summary>
         private string word;
         /// <summary>
-        /// Ì¼åÌoüñ?
+        /// How often the word occurs
         /// </summary>
         private int count = 0;
         /// <summary>
-        /// Í¿v
+        /// The index from CalculateTokkakeisu
         /// </summary>
         private double index = 0.0;
 
         /// <summary>
-        /// ?@?@TF-IDF?@?R???X?g???N?^
+        /// Constructor
         /// </summary>
         public Word()
         {
         }
         /// <summary>
-        /// ?@?@TF-IDF?@?R???X?g???N?^
+        /// Constructor
         /// </summary>
         public Word(string str)
         {
             this.word = str;
         }
         /// <summary>
-        /// Åü?v???p?eB
+        /// The word
         /// </summary>
         public string Text
         {
@@ -48,7 +48,7 @@ namespace keygraph.TFIDF
             }
         }
         /// <summary>
-        /// Úí¼å?oüñ?
+        /// How often the word occurs
         /// </summary>
         public int Count
         {
@@ -58,7 +58,7 @@ namespace keygraph.TFIDF
             }
         }
         /// <summary>
-        /// ????v?Z
+        /// Computes the index: the word's share of allcount over its share of the corpus
         /// </summary>
         public void CalculateTokkakeisu(int allcount,int coupusAllCount,int coupusCount)
         {
@@ -67,15 +67,15 @@ namespace keygraph.TFIDF
             index = (double)count / (double)allcount / (((double)coupusCount / (double)coupusAllCount));
         }
         /// <summary>
-        /// ?@??Ìeø?¿??
+        /// The word itself
         /// </summary>
-        /// <returns>Åü?combobox?É\¦·éå¦??f?[?^</returns>
+        /// <returns>the word, as shown in lists</returns>
         public override string ToString()
         {
             return this.word;
         }
         /// <summary>
-        /// Í¿v
+        /// The index from CalculateTokkakeisu
         /// </summary>
         public double Index
         {
@@ -85,22 +85,22 @@ namespace keygraph.TFIDF
             }
         }
         /// <summary>
-        /// oºÇÁ
+        /// Adds one to the count
         /// </summary>
         public void AddCount()
         {
             count++;
         }
         /// <summary>
-        /// ZbgÉ
+        /// Sets the count back to 0
         /// </summary>
         public void Reset()
         {
             count = 0;
         }
         /// <summary>
-        /// IComparableCu[Xé?b?h?Gü??
-        /// íððÈ?IC?e\bhÆ·é?êÉgpÉ
+        /// Compares by index (IComparable); an object that is not a Word
+        /// compares equal.
         /// </summary>
         public int CompareTo(object obj)
         {
